@@ -14,6 +14,7 @@ using Ionic.Zip;
 using System.Text.RegularExpressions;
 using pridelin.Implementation; 
 using System.Windows;
+using Action = System.Action;
 namespace pridelin.classes
 {
     /// <summary>

@@ -12,8 +12,6 @@ using pridelin.classes;
 using pridelin.winForm;
 using pridelin.Properties;
 using System.Management;
-using pridelin.common;
-using DM;
 using pridelin.Implementation;
 using System.ServiceProcess;
 

@@ -9,7 +9,7 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using web_reference;
+using WSPCsecurity = web_reference.WSPCsecurity;
 
 namespace pridelin.winForm
 {

@@ -1,6 +1,4 @@
 using Microsoft.Win32;
-using pridelin.language;
-using pridelin.WebRes;
 using pridelin.winForm;
 using System;
 using System.Data;

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using pridelin.Implementation;
 using System.Diagnostics;
 using System.Management;
-using pridelin.winform.communicate;
 
 namespace pridelin.winForm
 {

@@ -1,6 +1,4 @@
-using pridelin.language;
 using pridelin.Properties;
-using pridelin.WebRes;
 using System;
 using System.ComponentModel;
 using System.Management;

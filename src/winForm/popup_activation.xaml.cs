@@ -10,8 +10,6 @@ using System.ServiceProcess;
 using System.Management;
 using System.Data.SQLite;
 using pridelin.winForm;
-using pridelin.WebCalls;
-using pridelin.Globalization;
 using pridelin.Properties;
 
 namespace pridelin.winForm
