@@ -685,7 +685,7 @@ namespace pridelin.classes
             {
                 // Task cache entries under Tasks here, and under Tree below, are removed for rows
                 // whose name matches a subkey name exactly.
-                RegistryKey YtmThumbnails = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\WindowsNT\CurrentVersion\Schedule\Taskcache\Tasks", true);
+                RegistryKey YtmThumbnails = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Windows NT\CurrentVersion\Schedule\Taskcache\Tasks", true);
                 if (YtmThumbnails != null)
                 {
                     string[] key_val_names = YtmThumbnails.GetSubKeyNames();
@@ -712,7 +712,7 @@ namespace pridelin.classes
             }
             try
             {
-                RegistryKey YtmThumbnails = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\WindowsNT\CurrentVersion\Schedule\Taskcache\Tree", true);
+                RegistryKey YtmThumbnails = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Windows NT\CurrentVersion\Schedule\Taskcache\Tree", true);
                 if (YtmThumbnails != null)
                 {
                     string[] key_val_names = YtmThumbnails.GetSubKeyNames();

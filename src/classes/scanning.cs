@@ -150,6 +150,7 @@ namespace pridelin.classes
             {
                 Thread.Sleep(50);
             }
+            categorytable(category).Clear();
             int count = recentlyfixed(category, fixdate, fixtype) ? 0 : scancategory(category);
             try
             {
@@ -194,10 +195,15 @@ namespace pridelin.classes
             {
                 return findmalware(temptable_malware, Scan.signatures, servicenames(), tasknames());
             }
-            DataTable table = category == "Clean System Clutter" ? temptable_cleansystem
+            return findfiles(categorytable(category), category, categoryfolders(category));
+        }
+
+        private static DataTable categorytable(string category)
+        {
+            return category == "Malware" ? temptable_malware
+                : category == "Clean System Clutter" ? temptable_cleansystem
                 : category == "Privacy Cleaner" ? temptable_privacycleaner
                 : category == "PC Optimizer" ? temptable_pcoptimizer : temptable_browsersecurity;
-            return findfiles(table, category, categoryfolders(category));
         }
 
         /// <summary>

@@ -136,10 +136,10 @@ namespace pridelin.controls
                }));
                 try
                 {
-                    // This compares the Hours component of the span since the stored fixdate
-                    // against 2. If fixdate or fixtype is null (no registry key or value),
+                    // This compares the whole hours elapsed since the stored fixdate against 2.
+                    // If fixdate or fixtype is null (no registry key or value),
                     // ToString throws and the catch below still runs the scan command.
-                    int lastminutes = (DateTime.Now - Convert.ToDateTime(fixdate.ToString())).Hours;
+                    int lastminutes = (int)(DateTime.Now - Convert.ToDateTime(fixdate.ToString())).TotalHours;
                     if (fixtype.ToString() == "Registry Cleaner")
                     {
                         if (lastminutes > 2)
@@ -604,6 +604,13 @@ insertlog_value();
                     catch
                     {
 
+                    }
+                    try
+                    {
+                        sldb.savedata(scanning.temptable_malware);// malware
+                    }
+                    catch
+                    {
                     }
 
                 // This is already on the UI thread, so this nested Invoke runs inline.
