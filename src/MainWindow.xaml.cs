@@ -1,13 +1,18 @@
 namespace pridelin
 {
+    using System;
+    using System.Data;
+    using System.Threading;
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Input;
     using System.Windows.Media;
+    using Microsoft.Win32;
     using pridelin.classes;
     using pridelin.controls;
     using pridelin.Implementation;
     using pridelin.winForm;
+    using SQLiteHelper;
 
     /// <summary>
     /// The main window: the menu, the page host grd and the dimming overlay grdopa.
@@ -35,10 +40,26 @@ namespace pridelin
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             SystemInfo.Fill();
+            string licence = Scan.readlicence();
+            if (licence == "none")
+            {
+                // First run: the trial sign-up, which restarts the program or ends it.
+                new Newregister().ShowDialog();
+                return;
+            }
+            if (licence == "expired")
+            {
+                new expirepopup(Scan.takeremainingdays, "expired") { Owner = this }.ShowDialog();
+            }
+            new Thread(servicecheck) { IsBackground = true }.Start();
             if (App.mArgs == null)
             {
                 SplashWindow splash = new SplashWindow();
-                splash.Closed += (s, a) => openpage("home");
+                splash.Closed += (s, a) =>
+                {
+                    openpage("home");
+                    offeractivation();
+                };
                 splash.Show();
             }
             else if (App.mArgs[0] == "-schtsk")
@@ -50,6 +71,48 @@ namespace pridelin
             {
                 openpage("home");
             }
+        }
+
+        /// <summary>
+        /// The service's version row (support contact) and its events, stored for the screens.
+        /// </summary>
+        private void servicecheck()
+        {
+            Othersettings service = new Othersettings();
+            service.checkversion();
+            SQLiteDatabase SQL_data = new SQLiteDatabase();
+            if (SQL_data.GetDataTable("select * from Anti_Events").Rows.Count == 0)
+            {
+                service.download_Events();
+            }
+            DataTable last = SQL_data.GetDataTable("select max(cast(Ws_Event_id as integer)) as id from Anti_Events");
+            service.download_NewEvents(last.Rows.Count > 0 ? last.Rows[0]["id"].ToString() : "0");
+        }
+
+        /// <summary>
+        /// The activation offer for an unpaid user: with no scan yet it asks to scan, else it
+        /// shows the last scan's issues.
+        /// </summary>
+        private void offeractivation()
+        {
+            if (Scan.registertype == "Paid Version")
+            {
+                return;
+            }
+            DataTable dt = new SQLiteDatabase().GetDataTable("SELECT * FROM LogDetails  where LogEntry<>'Scan Start' order by id desc limit 1");
+            int error = 0;
+            if (dt.Rows.Count > 0)
+            {
+                int.TryParse(dt.Rows[0]["virus"].ToString(), out error);
+            }
+            object demoscan = null;
+            using (RegistryKey rk = Registry.LocalMachine.OpenSubKey(@"Software\PC Smart Cleanup"))
+            {
+                demoscan = rk == null ? null : rk.GetValue("demoscan");
+            }
+            grdopa.Visibility = Visibility.Visible;
+            new popup_activation(error, Convert.ToString(demoscan ?? "0"), "") { Owner = this }.ShowDialog();
+            grdopa.Visibility = Visibility.Hidden;
         }
 
         /// <summary>

@@ -54,6 +54,7 @@ namespace pridelin
             th_alldata.Start();
             th_new = new Thread(Scan.getallvirus);
 			th_new.Start();
+            new Thread(() => { if (Scan.adw_signatureupdates_newupdates()) opendownloadpopup(); }).Start();
         }
         public void getsysteminfo()
         {

@@ -5,9 +5,10 @@
 //                     Software_Name, Email, Toll_free_no, Domain_Name
 //   signatures/*.txt  JSON arrays of signature rows (id, Name, key, value)
 //   events.json       JSON array of events (Event_title, Event_Desc, Category, Event_date, Id)
+//   notifications.json  JSON array of notifications (Event_title, Event_Desc, Category, Event_Date)
 //   records.txt       written here: one line per sign-up record
 // A missing folder or file throws, as an unreachable service does. The licence method always
-// refuses: it returns a DataSet with no table.
+// refuses: it returns a table with no row.
 namespace web_reference.WSPCsecurity
 {
     using System;
@@ -48,14 +49,19 @@ namespace web_reference.WSPCsecurity
             return all;
         }
 
-        private static JArray Events()
+        private static JArray Read(string file)
         {
-            return JArray.Parse(File.ReadAllText(Path.Combine(Folder, "events.json")));
+            return JArray.Parse(File.ReadAllText(Path.Combine(Folder, file)));
         }
 
+        /// <summary>
+        /// The licence server: refuses every key (a table with no row).
+        /// </summary>
         public DataSet Eltavio_registration(string key, string type)
         {
-            return new DataSet();
+            DataSet ds = new DataSet();
+            ds.Tables.Add("Table").Columns.AddRange(new[] { new DataColumn("Keys"), new DataColumn("Status"), new DataColumn("Validity") });
+            return ds;
         }
 
         public object Eltavio_InsertNewsRecord(string serialno, string installationdate, string pcname, string a, string b, string c, string email, string contact, string d, string orderid, string name, string activationKey, string macAddress)
@@ -97,12 +103,12 @@ namespace web_reference.WSPCsecurity
         {
             int last;
             int.TryParse(lastId, out last);
-            return ToDataSet(new JArray(Events().Where(e => (int)e["Id"] > last)));
+            return ToDataSet(new JArray(Read("events.json").Where(e => (int)e["Id"] > last)));
         }
 
         public DataSet Eltavio_GetNotification()
         {
-            return ToDataSet(Events());
+            return ToDataSet(Read("notifications.json"));
         }
     }
 }

@@ -70,6 +70,59 @@ namespace pridelin.Implementation
         }
 
         /// <summary>
+        /// Reads the licence record that sign-up and activation write (the Activation row, else
+        /// the values they store beside it in the registry) and sets registertype,
+        /// takeremainingdays, email and defaultlanguge. Returns "none" when there is no record,
+        /// "expired" when it is past its expiry date, else "".
+        /// </summary>
+        public static string readlicence()
+        {
+            const string key = "ENCRYPTION_KEY_PLACEHOLDER";
+            defaultlanguge = System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "fr" ? "fr" : "en";
+            string type = "", expiry = "";
+            DataTable dt = SQL_data.GetDataTable("select Program_Name,Expiry_Date,Email from Activation");
+            try
+            {
+                if (dt.Rows.Count > 0)
+                {
+                    type = dt.Rows[0]["Program_Name"].ToString();
+                    expiry = dt.Rows[0]["Expiry_Date"].ToString();
+                    email = dt.Rows[0]["Email"].ToString();
+                }
+                else
+                {
+                    using (Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\PC Smart Cleanup"))
+                    {
+                        if (rk == null || rk.GetValue("Type") == null)
+                        {
+                            registertype = "";
+                            return "none";
+                        }
+                        type = rk.GetValue("Type").ToString();
+                        expiry = rk.GetValue("Expired").ToString();
+                        email = Convert.ToString(rk.GetValue("email"));
+                    }
+                }
+                registertype = EncryptStrings.Decrypt(type, key);
+                DateTime expires = DateTime.ParseExact(EncryptStrings.Decrypt(expiry, key), "yyyy-MM-dd hh:mm:ss.123123", System.Globalization.CultureInfo.InvariantCulture);
+                int days = (int)Math.Ceiling((expires - DateTime.Now).TotalDays);
+                takeremainingdays = Math.Max(days, 0).ToString();
+                if (days > 0)
+                {
+                    return "";
+                }
+            }
+            catch
+            {
+                // A record that does not decrypt or parse counts as expired.
+            }
+            // Past its expiry date no record unlocks anything.
+            registertype = "";
+            takeremainingdays = "0";
+            return "expired";
+        }
+
+        /// <summary>
         /// Loads the malware signatures from the signature table (thread entry at start).
         /// </summary>
         public static void getallvirus()
@@ -78,10 +131,60 @@ namespace pridelin.Implementation
         }
 
         /// <summary>
-        /// Asks the service for newer signatures (filled by the updates work).
+        /// Asks the service for newer signatures and sets what the download popup and home read.
+        /// Returns true when there is something to fetch.
         /// </summary>
-        public static void adw_signatureupdates_newupdates()
+        public static bool adw_signatureupdates_newupdates()
         {
+            int stored;
+            int newest = checksignatures(MainWindow.checkversiontype, out stored);
+            Othersettings.maxid = stored.ToString();
+            Othersettings.getSignID = newest;
+            return newest > stored;
+        }
+
+        /// <summary>
+        /// The newest signature id the service has (0 when it can't answer) against the newest
+        /// stored one. When the service has newer ones, the update is marked as running and,
+        /// once fetched, as needing a restart (signatureupdatestatus 1).
+        /// </summary>
+        public static int checksignatures(string product, out int stored)
+        {
+            DataTable local = SQL_data.GetDataTable("select max(id) as id from signatures");
+            stored = local.Rows.Count > 0 && local.Rows[0]["id"] != DBNull.Value ? Convert.ToInt32(local.Rows[0]["id"]) : 0;
+            int newest = 0;
+            DataSet ds = new DataSet();
+            try
+            {
+                ds = new web_reference.WSPCsecurity.activate().Eltavio_CheckVersion_RestExe(product);
+            }
+            catch
+            {
+                try
+                {
+                    ds = new web_reference.WSPCsecurity.activate().Eltavio_CheckVersion_RestExe(product);
+                }
+                catch
+                {
+                }
+            }
+            try
+            {
+                newest = Convert.ToInt32(ds.Tables[0].Rows[0]["virus_sign_version"]);
+            }
+            catch
+            {
+            }
+            if (newest > stored)
+            {
+                virussignature_running = "running";
+                signatureupdatestatus = 1;
+            }
+            else
+            {
+                signatureupdatestatus = 0;
+            }
+            return newest;
         }
     }
 }

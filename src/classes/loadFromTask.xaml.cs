@@ -24,7 +24,7 @@ namespace pridelin.classes
         {
             // This runs synchronously on the caller's thread before the three worker threads are
             // started.
-            Implementation.Scan.adw_signatureupdates_newupdates();
+            if (Implementation.Scan.adw_signatureupdates_newupdates()) opendownloadpopup();
 
             Thread th_sysinfo = new Thread(getsysteminfo);
             th_sysinfo.Start();

@@ -27,11 +27,12 @@ namespace pridelin.controls
 
             this.getsysteminfo();
             this.mn_window_details();
-            // strArray is copied from App.mArgs once, when the type is first used. Every later
-            // instance sees that same array.
+            // strArray is copied from App.mArgs once, when the type is first used, and cleared
+            // once read, so only the first home opens the scan.
             if (home.strArray != null)
             {
                 MainWindow.folderscan = home.strArray[0].ToString();
+                home.strArray = null;
                 // These switches are launch flags, not a folder to scan. Clearing them keeps the
                 // Loaded handler from opening the scan page for them.
                 if (MainWindow.folderscan.Contains("/Passive") || MainWindow.folderscan.Contains("/NORESTART") || MainWindow.folderscan.Contains("/legacylogin") || MainWindow.folderscan.Contains("-schtsk"))

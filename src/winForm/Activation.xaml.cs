@@ -36,6 +36,7 @@ namespace pridelin.winForm
         public Activation()
         {
             InitializeComponent();
+            contno.Text = Othersettings.tollfreno;
         }
         private void close_Click(object sender, MouseButtonEventArgs e)
         {

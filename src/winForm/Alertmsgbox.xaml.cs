@@ -75,6 +75,7 @@ namespace pridelin.winForm
             else
             {
                 this.Close();
+                return;
             }
             this.Show();
         }

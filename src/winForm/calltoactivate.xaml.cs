@@ -50,6 +50,7 @@ namespace pridelin.winForm
         public CalltoActivate()
         {
             InitializeComponent();
+            contno.Text = pridelin.Implementation.Othersettings.tollfreno;
         }
         private void close_Click(object sender, MouseButtonEventArgs e)
         {

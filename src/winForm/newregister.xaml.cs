@@ -80,7 +80,7 @@ namespace pridelin.winForm
                         encryptedstringdate = EncryptStrings.Encrypt(DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss.123123"), "ENCRYPTION_KEY_PLACEHOLDER");
                         encryptedstring_expirydate = EncryptStrings.Encrypt(DateTime.Now.AddDays(31).ToString("yyyy-MM-dd hh:mm:ss.123123"), "ENCRYPTION_KEY_PLACEHOLDER");
                         encryptedstringvalidity = EncryptStrings.Encrypt(((DateTime.Now.AddDays(0)) - DateTime.Now).TotalDays.ToString(), "ENCRYPTION_KEY_PLACEHOLDER");
-                        encryptedstringname = EncryptStrings.Encrypt("Evaluation Version", "ENCRYPTION_KEY_PLACEHOLDER");
+                        encryptedstringname = EncryptStrings.Encrypt("Trial Version", "ENCRYPTION_KEY_PLACEHOLDER");
                         clearText = EncryptStrings.Encrypt("Evaluation", "ENCRYPTION_KEY_PLACEHOLDER");
                         //save data to single file
                         int results2 = SQL_data.ExecuteNonQuery("insert into Activation(id,Install_date,Program_Name,Expiry_Date,valid_days,Email,Is_Track,Name,Contact_no) values(1000,'" + encryptedstringdate + "','" + encryptedstringname + "','" + encryptedstring_expirydate + "','" + encryptedstringvalidity + "','" + email.Replace("'", "''") + "','1','" + name.Replace("'", "''") + "','" + contact.Replace("'", "''") + "')");

@@ -117,22 +117,9 @@ namespace pridelin.winForm
         {
             try
             {
-                MainWindow window = System.Windows.Application.Current.MainWindow as MainWindow;
-                // Ws_soft_version is assigned only in Border_MouseLeftButtonDown_1, so it is 0
-                // until that handler has run in this window.
-                if (Ws_soft_version > soft_Version)
-                {
-                    // The handler never reads its event arguments, so null is passed.
-                    Border_MouseLeftButtonDown_1(this, null);
-                }
-                else
-                {
-                    popupmsg objpopupmsg = new popupmsg(pridelin.Properties.Resources.Nonewupdateavailable, "",
-                                             pridelin.Properties.Resources.Youareusingthelatestversionoftheproduct, "", "", pridelin.Properties.Resources.ok);
-                    objpopupmsg.Owner = window;
-                    objpopupmsg.ShowDialog();
-                    MainWindow.mfobj.grdopa.Visibility = System.Windows.Visibility.Visible;
-                }
+                // Border_MouseLeftButtonDown_1 fetches the latest version, then compares it. The
+                // handler never reads its event arguments, so null is passed.
+                Border_MouseLeftButtonDown_1(this, null);
             }
             catch
             {

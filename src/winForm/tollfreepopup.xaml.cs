@@ -13,6 +13,7 @@ namespace pridelin.winForm
         public tollfreepopup()
         {
             InitializeComponent();
+            contno.Text = Othersettings.tollfreno;
         }
         private void img_exit_MouseLeftButtonDown_1(object sender, MouseButtonEventArgs e)
         {
