@@ -1152,23 +1152,23 @@ namespace pridelin.Implementation
 
                             reportdata = SQL_opt.operation_Select("select * from Error_Details_logs");
                             formatter.Serialize(ms, reportdata);
-                            reportlen = reportlen + ms.Length;
+                            reportlen = ms.Length;
 
                             reportdata = SQL_opt.operation_Select("select * from setting_logs");
                             formatter.Serialize(ms, reportdata);
-                            reportlen = reportlen + ms.Length;
+                            reportlen = ms.Length;
 
                             reportdata = SQL_opt.operation_Select("select * from templogs");
                             formatter.Serialize(ms, reportdata);
-                            reportlen = reportlen + ms.Length;
+                            reportlen = ms.Length;
 
                             reportdata = SQL_opt.operation_Select("select * from registrylog");
                             formatter.Serialize(ms, reportdata);
-                            reportlen = reportlen + ms.Length;
+                            reportlen = ms.Length;
 
                             reportdata = SQL_opt.operation_Select("select * from Virus_delete_logs");
                             formatter.Serialize(ms, reportdata);
-                            reportlen = reportlen + ms.Length;
+                            reportlen = ms.Length;
 
                             float reportfilesize = 0.00f;
 

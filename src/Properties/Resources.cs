@@ -18,7 +18,7 @@ namespace pridelin.Properties
         public static string Date { get { return "Date"; } }
         public static string Day1 { get { return "1 Day"; } }
         public static string DeletedVirusLogs { get { return "Deleted Virus Logs"; } }
-        public static string DescriptionAt { get { return "At"; } }
+        public static string DescriptionAt { get { return "At "; } }
         public static string Description_Idle { get { return "When computer is idle"; } }
         public static string DownloadCompleted { get { return "Download completed"; } }
         public static string Email { get { return "Email"; } }
@@ -86,8 +86,8 @@ namespace pridelin.Properties
         public static string YourSystemmaybeinfected { get { return "Your system may be infected"; } }
         public static string Your_PC_high { get { return "Your PC is at high risk"; } }
         public static string Your_PC_safe { get { return "Your PC is safe"; } }
-        public static string every { get { return "every"; } }
-        public static string every_day { get { return "every day"; } }
+        public static string every { get { return " every "; } }
+        public static string every_day { get { return " every day"; } }
         public static string issues_are_fixing { get { return "issues are being fixed"; } }
         public static string issues_found_PC { get { return "issues found on your PC"; } }
         public static string issuesarefixedFREE { get { return "issues are fixed free"; } }
@@ -99,7 +99,7 @@ namespace pridelin.Properties
         public static string off { get { return "Off"; } }
         public static string ok { get { return "OK"; } }
         public static string on { get { return "On"; } }
-        public static string on_Date { get { return "on"; } }
+        public static string on_Date { get { return " on day "; } }
         public static string poor { get { return "Poor"; } }
         public static string sixtyfourBit { get { return "64 Bit"; } }
         public static string thirtytwoBit { get { return "32 Bit"; } }

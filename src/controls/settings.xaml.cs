@@ -968,6 +968,8 @@ namespace pridelin.controls
                 strQuery = strQuery + "WHEN 'Software_Not_Version' THEN '" + EscapeSql(Isoffupdate.ToString()) + "' ";
                 strQuery = strQuery + "WHEN 'IsEvent' THEN '" + EscapeSql(Isnotevent.ToString()) + "' ";
                 strQuery = strQuery + "WHEN 'Audio_Notification' THEN '" + EscapeSql(Isaudionot.ToString()) + "' ";
+                strQuery = strQuery + "WHEN 'Window_Default_Sound' THEN '" + EscapeSql(Iswindow.ToString()) + "' ";
+                strQuery = strQuery + "WHEN 'Log_Non_Critical' THEN '" + EscapeSql(Islog.ToString()) + "' ";
                 strQuery = strQuery + "WHEN 'Report_Day_Bool' THEN '" + EscapeSql(Isstorereport.ToString()) + "' ";
                 strQuery = strQuery + "WHEN 'Report_Size_Bool' THEN '" + EscapeSql(Ismxmfile.ToString()) + "' ";
                 strQuery = strQuery + "WHEN 'Store_Report_Time' THEN '" + EscapeSql(Rpt_rptcmbval.ToString()) + "' ";
@@ -981,7 +983,7 @@ namespace pridelin.controls
                 strQuery = strQuery + "WHEN 'Scan_Priority' THEN '" + EscapeSql(scanval.ToString()) + "' ";
                 strQuery += "ELSE setting_value END WHERE setting_key IN('Enable_Protection','Password_Protect','System_Startup','Idle_Scan',";
                 strQuery += "'Compress_Scan','RootKit_Scan','Autoupdate_Signature','Software_Not_Version','IsEvent',";
-                strQuery += "'Audio_Notification','Report_Day_Bool','Report_Day_Bool','Report_Size_Bool',";
+                strQuery += "'Audio_Notification','Window_Default_Sound','Log_Non_Critical','Report_Day_Bool','Report_Day_Bool','Report_Size_Bool',";
                 strQuery += "'Store_Report_Time','Store_Report_Size','Quarantine_Qday_Bool','Quarantine_Qsize_Bool',";
                 strQuery += "'Quarantine_Qtimeval','Quarantine_Qsizeval','Email_Notification','Scan_Priority','Removal_Drive_Scan','Real_Scan')";
 
@@ -1959,7 +1961,18 @@ namespace pridelin.controls
         }
         private void Button_Click_3(object sender, MouseButtonEventArgs e)
         {
-
+            // Disable Schedule: the scheduled task and its Schedule_Details row are removed.
+            try
+            {
+                objoth.ScheduletaskDelete();
+                objoth.TruncateScheduleDetails();
+                txttaskname.Text = string.Empty;
+                taskdefination.Text = string.Empty;
+            }
+            catch
+            {
+                msgboxnotice.ShowBox(Properties.Resources.Warning, Properties.Resources.SomeerroroccuredPleasetryagain);
+            }
         }
         #endregion
 
@@ -2071,7 +2084,7 @@ namespace pridelin.controls
                 }
 
                 DataTable dttask = new DataTable();
-                taskstr = taskname.Substring(12);
+                taskstr = taskname.Substring(9);
                 dttask = SQL_opt.operation_Select("Select * from Schedule_Details where opr_type='" + EscapeSql(taskstr) + "'");
                 if (dttask.Rows.Count > 0)
                 {
@@ -2265,7 +2278,7 @@ namespace pridelin.controls
                                 else
                                 {
                                     strScheduleQuery = "update Schedule_Details set opr_type='" + rptcmbvalq + "',opr_start_time='" + houragv + "',opr_day=''," +
-                                  "Scan_type='" + scantypenewq + "',Schedule_Name='" + tasknamenewq + "',status=" + 0 + ",Schdl_date='At " + houragv + " on day " + daysvalq + " of every Month'" +
+                                  "Scan_type='" + scantypenewq + "',Schedule_Name='" + tasknamenewq + "',status=" + 0 + ",Schdl_date='At " + houragv + " on day " + datesvalq + " of every Month'" +
                                   "where opr_type='" + EscapeSql(taskstr) + "'";
                                 }
                             }
