@@ -10,14 +10,13 @@ namespace pridelin.winForm
     public partial class Security : Window
     {
         private SQLiteDatabase SQL_data = new SQLiteDatabase();
-        private settings owner;
-        private string mode;
 
+        /// <summary>
+        /// Opened by the settings screen in "chgpass" mode, the only one there is.
+        /// </summary>
         public Security(settings o, string mode)
         {
             InitializeComponent();
-            owner = o;
-            this.mode = mode;
         }
 
         private void btnsave_Click(object sender, RoutedEventArgs e)
