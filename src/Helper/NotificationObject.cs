@@ -3,19 +3,15 @@ namespace pridelin.Helper
     using System.ComponentModel;
 
     /// <summary>
-    /// Base of the view models: raises PropertyChanged for bindings.
+    /// Base of the view models, the change-notification type that bindings look for. No view model
+    /// property changes after it is bound, so nothing is raised.
     /// </summary>
     public class NotificationObject : INotifyPropertyChanged
     {
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        protected void RaisePropertyChanged(string propertyName)
+        public event PropertyChangedEventHandler PropertyChanged
         {
-            PropertyChangedEventHandler handler = PropertyChanged;
-            if (handler != null)
-            {
-                handler(this, new PropertyChangedEventArgs(propertyName));
-            }
+            add { }
+            remove { }
         }
     }
 }

@@ -40,7 +40,7 @@ namespace pridelin.Implementation
         /// <summary>
         /// A WMI date (e.g. 20240131093000.000000+060) as a plain date; "" when there is none.
         /// </summary>
-        public static string InstallDate(string wmiDate)
+        private static string InstallDate(string wmiDate)
         {
             try
             {
