@@ -77,7 +77,7 @@ namespace pridelin.ViewModel
                         string file = programpath(Convert.ToString(key.GetValue(name)));
                         if (file != string.Empty && !File.Exists(file))
                         {
-                            rows.Rows.Add("", name, hive.ToString(), "", run, "", file, now(), "Registry Cleaner");
+                            rows.Rows.Add("", name, hive.ToString(), "", run, "", file, scanning.now(), "Registry Cleaner");
                         }
                     }
                 }
@@ -86,7 +86,7 @@ namespace pridelin.ViewModel
             {
                 foreach (string name in key == null ? new string[0] : key.GetValueNames().Where(n => Path.IsPathRooted(n) && !File.Exists(n)))
                 {
-                    rows.Rows.Add("", name, Registry.LocalMachine.ToString(), "", shared, "", name, now(), "Registry Cleaner");
+                    rows.Rows.Add("", name, Registry.LocalMachine.ToString(), "", shared, "", name, scanning.now(), "Registry Cleaner");
                 }
             }
             using (RegistryKey key = Registry.LocalMachine.OpenSubKey(apppaths))
@@ -98,7 +98,7 @@ namespace pridelin.ViewModel
                         string file = app == null ? string.Empty : programpath(Convert.ToString(app.GetValue("")));
                         if (file != string.Empty && !File.Exists(file))
                         {
-                            rows.Rows.Add("", name, Registry.LocalMachine.ToString(), "", apppaths, "", file, now(), "Registry Cleaner");
+                            rows.Rows.Add("", name, Registry.LocalMachine.ToString(), "", apppaths, "", file, scanning.now(), "Registry Cleaner");
                         }
                     }
                 }
@@ -146,11 +146,6 @@ namespace pridelin.ViewModel
                 {
                 }
             }
-        }
-
-        private static string now()
-        {
-            return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
         }
 
         private class RelayCommand : ICommand

@@ -271,7 +271,10 @@ namespace pridelin.classes
             return files;
         }
 
-        private static string now()
+        /// <summary>
+        /// The time of a finding, in the program's stored form.
+        /// </summary>
+        public static string now()
         {
             return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
         }
