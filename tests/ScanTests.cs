@@ -81,6 +81,7 @@ namespace pridelin.Tests
             {
                 k.SetValue("BadValue", "1");
             }
+            Registry.CurrentUser.CreateSubKey("PridelinHiveKey").Close();
             DataTable sigs = new DataTable();
             sigs.Columns.Add("id");
             sigs.Columns.Add("Name");
@@ -94,10 +95,11 @@ namespace pridelin.Tests
             sigs.Rows.Add("6", "Adware.Task", "ScheduleTask", "badtask");
             sigs.Rows.Add("7", "Absent", "File", Path.Combine(dir, "absent.exe"));
             sigs.Rows.Add("8", "Absent", "Service", "goodsvc");
+            sigs.Rows.Add("9", "Trojan.Hive", "Registry", @"HKEY_CURRENT_USER\PridelinHiveKey");
 
             int count = scanning.findmalware(scanning.temptable_malware, sigs, new[] { "BadSvc", "other" }, new[] { "badtask" });
 
-            Assert.Equal(6, count);
+            Assert.Equal(7, count);
             DataRow[] rows = scanning.temptable_malware.Select();
             Assert.All(rows, r => Assert.Equal("Malware", r["errortype"]));
             Assert.Equal(Path.Combine(dir, "bad.exe"), rows[0]["Root"]);
@@ -109,11 +111,13 @@ namespace pridelin.Tests
             Assert.Equal("BadValue", rows[3]["Name"]);
             Assert.Equal("badsvc", rows[4]["Name"]);
             Assert.Equal("ScheduleTask", rows[5]["key"]);
+            Assert.Equal("", rows[6]["value"]);
+            Assert.Equal("PridelinHiveKey", rows[6]["Name"]);
 
             // The registry fix of the first commit removes what the job flagged.
             cleaning.load_cleaning();
             cleaning.dt_cleaning_registry.Rows.Clear();
-            foreach (DataRow r in rows.Where(r => r["key"].ToString() == "Registry"))
+            foreach (DataRow r in rows.Where(r => r["key"].ToString() == "Registry" && r["value"].ToString() != ""))
             {
                 cleaning.dt_cleaning_registry.Rows.Add(r["Name"], r["Root"], r["value"], "0");
             }
@@ -123,6 +127,7 @@ namespace pridelin.Tests
                 Assert.Empty(k.GetSubKeyNames());
                 Assert.Null(k.GetValue("BadValue"));
             }
+            Registry.CurrentUser.DeleteSubKey("PridelinHiveKey");
             Directory.Delete(dir, true);
         }
 
@@ -134,7 +139,14 @@ namespace pridelin.Tests
             {
                 k.SetValue("Gone", "\"" + Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".exe") + "\" /start");
                 k.SetValue("Here", "\"" + typeof(Scan).Assembly.Location + "\"");
+                k.SetValue("OnPath", "pridelin-tool.exe /silent");
             }
+            // A bare program name is looked for on PATH, as Windows does.
+            string bin = Path.Combine(Path.GetTempPath(), "pridelin-path-" + Guid.NewGuid());
+            Directory.CreateDirectory(bin);
+            File.WriteAllText(Path.Combine(bin, "pridelin-tool.exe"), "x");
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", path + Path.PathSeparator + bin);
             cleaning.cleanstatus = "";
             Scan.reg_process = "running";
             new MainWindowViewModel().ScanCommand.Execute(null);
@@ -142,11 +154,13 @@ namespace pridelin.Tests
             {
                 Thread.Sleep(50);
             }
+            Environment.SetEnvironmentVariable("PATH", path);
+            Directory.Delete(bin, true);
             Assert.Equal("Completed", Scan.reg_process);
             DataRow row = scanning.regtemptable.Select().Single(r => r["Name"].ToString() == "Gone");
             Assert.Equal("HKEY_CURRENT_USER", row["Root"]);
             Assert.Equal("Registry Cleaner", row["errortype"]);
-            Assert.DoesNotContain(scanning.regtemptable.Select(), r => r["Name"].ToString() == "Here");
+            Assert.DoesNotContain(scanning.regtemptable.Select(), r => r["Name"].ToString() == "Here" || r["Name"].ToString() == "OnPath");
 
             MainWindowViewModel.cleanregistry(scanning.regtemptable);
             MainWindowViewModel.cleanregistry(scanning.regtemptable);

@@ -31,7 +31,15 @@ namespace pridelin.ViewModel
 
         private void scanregistry()
         {
-            DataTable rows = findinvalidregistry();
+            DataTable rows = scanning.regtemptable.Clone();
+            try
+            {
+                rows = findinvalidregistry();
+            }
+            catch
+            {
+                // A failing scan still ends the job, so the scan goes on.
+            }
             if (cleaning.cleanstatus == "Yes")
             {
                 found = rows;
@@ -75,7 +83,7 @@ namespace pridelin.ViewModel
                     foreach (string name in key == null ? new string[0] : key.GetValueNames())
                     {
                         string file = programpath(Convert.ToString(key.GetValue(name)));
-                        if (file != string.Empty && !File.Exists(file))
+                        if (file != string.Empty && !programexists(file))
                         {
                             rows.Rows.Add("", name, hive.ToString(), "", run, "", file, scanning.now(), "Registry Cleaner");
                         }
@@ -96,7 +104,7 @@ namespace pridelin.ViewModel
                     using (RegistryKey app = key.OpenSubKey(name))
                     {
                         string file = app == null ? string.Empty : programpath(Convert.ToString(app.GetValue("")));
-                        if (file != string.Empty && !File.Exists(file))
+                        if (file != string.Empty && !programexists(file))
                         {
                             rows.Rows.Add("", name, Registry.LocalMachine.ToString(), "", apppaths, "", file, scanning.now(), "Registry Cleaner");
                         }
@@ -119,6 +127,33 @@ namespace pridelin.ViewModel
             }
             int exe = command.IndexOf(".exe", StringComparison.OrdinalIgnoreCase);
             return exe > 0 ? command.Substring(0, exe + 4) : command;
+        }
+
+        /// <summary>
+        /// Whether a program file is there. A name without a folder is looked for where Windows
+        /// finds it: the system folder, the Windows folder and the PATH folders.
+        /// </summary>
+        private static bool programexists(string file)
+        {
+            if (Path.IsPathRooted(file))
+            {
+                return File.Exists(file);
+            }
+            string[] folders = { Environment.SystemDirectory, Environment.GetFolderPath(Environment.SpecialFolder.Windows) };
+            foreach (string folder in folders.Concat((Environment.GetEnvironmentVariable("PATH") ?? "").Split(Path.PathSeparator)))
+            {
+                try
+                {
+                    if (folder.Trim() != string.Empty && File.Exists(Path.Combine(folder.Trim('"', ' '), file)))
+                    {
+                        return true;
+                    }
+                }
+                catch
+                {
+                }
+            }
+            return false;
         }
 
         /// <summary>

@@ -151,7 +151,16 @@ namespace pridelin.classes
                 Thread.Sleep(50);
             }
             categorytable(category).Clear();
-            int count = recentlyfixed(category, fixdate, fixtype) ? 0 : scancategory(category);
+            int count;
+            try
+            {
+                count = recentlyfixed(category, fixdate, fixtype) ? 0 : scancategory(category);
+            }
+            catch
+            {
+                // A failing job still ends, with what it found, so the scan goes on.
+                count = categorytable(category).Rows.Count;
+            }
             try
             {
                 pushcount(category, count);
@@ -310,7 +319,9 @@ namespace pridelin.classes
                     if (hive != null)
                     {
                         string full = value.TrimEnd('\\');
-                        string parent = full.Substring(value.IndexOf('\\') + 1, cut - value.IndexOf('\\') - 1);
+                        int start = value.IndexOf('\\') + 1;
+                        // A key directly under the hive has the hive itself as its parent.
+                        string parent = cut >= start ? full.Substring(start, cut - start) : string.Empty;
                         string name = full.Substring(cut + 1);
                         try
                         {
