@@ -134,6 +134,21 @@ namespace pridelin
             openpage((string)((TextBlock)sender).Tag);
         }
 
+        /// <summary>
+        /// With "Password protect settings" on, settings open only after the settings password.
+        /// </summary>
+        private bool settingsunlocked()
+        {
+            if (new SQLiteDatabase().GetDataTable("select id from settings where setting_key=@0 and setting_value=@1", "Password_Protect", "True").Rows.Count == 0)
+            {
+                return true;
+            }
+            grdopa.Visibility = Visibility.Visible;
+            bool? match = new Security(null, "check") { Owner = this }.ShowDialog();
+            grdopa.Visibility = Visibility.Hidden;
+            return match == true;
+        }
+
         private void openpage(string item)
         {
             if (item == "update")
@@ -141,6 +156,10 @@ namespace pridelin
                 grdopa.Visibility = Visibility.Visible;
                 new Newupdate { Owner = this }.ShowDialog();
                 grdopa.Visibility = Visibility.Hidden;
+                return;
+            }
+            if (item == "setting" && !settingsunlocked())
+            {
                 return;
             }
             setmainmenu(item);

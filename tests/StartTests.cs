@@ -56,6 +56,20 @@ namespace pridelin.Tests
             db.ExecuteNonQuery("update Activation set Program_Name='Paid Version'");
             Assert.Equal("expired", Scan.readlicence());
             Assert.Equal("", Scan.registertype);
+
+            // Written and read under a culture with another calendar (the Thai year is 543 on).
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+            try
+            {
+                Record("Trial Version", DateTime.Now.AddDays(10));
+                Assert.Equal("", Scan.readlicence());
+                Assert.Equal("10", Scan.takeremainingdays);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
             db.ExecuteNonQuery("delete from Activation");
         }
 

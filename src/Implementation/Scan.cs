@@ -104,7 +104,8 @@ namespace pridelin.Implementation
                     }
                 }
                 registertype = EncryptStrings.Decrypt(type, key);
-                DateTime expires = DateTime.ParseExact(EncryptStrings.Decrypt(expiry, key), "yyyy-MM-dd hh:mm:ss.123123", System.Globalization.CultureInfo.InvariantCulture);
+                // The writers format the date in the user's culture, so it is read in that one.
+                DateTime expires = DateTime.ParseExact(EncryptStrings.Decrypt(expiry, key), "yyyy-MM-dd hh:mm:ss.123123", System.Globalization.CultureInfo.CurrentCulture);
                 int days = (int)Math.Ceiling((expires - DateTime.Now).TotalDays);
                 takeremainingdays = Math.Max(days, 0).ToString();
                 if (days > 0)

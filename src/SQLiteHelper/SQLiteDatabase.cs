@@ -63,9 +63,10 @@ namespace SQLiteHelper
         }
 
         /// <summary>
-        /// The rows of a query; an empty table on error, never null.
+        /// The rows of a query, with the values bound to @0, @1 and so on; an empty table on
+        /// error, never null.
         /// </summary>
-        public DataTable GetDataTable(string sql)
+        public DataTable GetDataTable(string sql, params object[] values)
         {
             DataTable dt = new DataTable("Table1");
             lock (Sync)
@@ -75,6 +76,10 @@ namespace SQLiteHelper
                     using (SQLiteConnection con = Open())
                     using (SQLiteDataAdapter da = new SQLiteDataAdapter(sql, con))
                     {
+                        for (int i = 0; i < values.Length; i++)
+                        {
+                            da.SelectCommand.Parameters.AddWithValue("@" + i, values[i]);
+                        }
                         da.Fill(dt);
                     }
                 }

@@ -6,7 +6,7 @@ CREATE TABLE setting_logs (Createdon TEXT, Type TEXT);
 CREATE TABLE LogDetails (id INTEGER PRIMARY KEY AUTOINCREMENT, Type TEXT, LogEntry TEXT, Date TEXT, virus TEXT, TimeElapsed TEXT, registry TEXT, malware TEXT, cleansystem TEXT, privacycleaner TEXT, pcoptimizer TEXT, browsersecurity TEXT);
 CREATE TABLE Error_Details (id INTEGER PRIMARY KEY AUTOINCREMENT, reg_id TEXT, Name TEXT, Root TEXT, key TEXT, value TEXT, extract TEXT, data TEXT, createdon TEXT, errortype TEXT);
 CREATE TABLE Error_Details_logs (id INTEGER PRIMARY KEY AUTOINCREMENT, reg_id TEXT, Name TEXT, Root TEXT, key TEXT, value TEXT, extract TEXT, data TEXT, createdon TEXT, errortype TEXT);
-CREATE TABLE Virus_delete_logs (File_Name TEXT, File_Location TEXT, Delete_date TEXT, Scan_type TEXT);
+CREATE TABLE Virus_delete_logs (File_Name TEXT, File_location TEXT, Delete_date TEXT, Scan_type TEXT);
 CREATE TABLE unhandlefiles (createddate TEXT, path TEXT);
 CREATE TABLE Activation (id INTEGER, Install_date TEXT, Program_Name TEXT, Code TEXT, Expiry_Date TEXT, Status TEXT, valid_days TEXT, Email TEXT, Is_Track TEXT, Name TEXT, Contact_no TEXT);
 CREATE TABLE down_file (filename TEXT, records TEXT, status INTEGER DEFAULT 0);
@@ -24,4 +24,5 @@ INSERT INTO settings (setting_key, setting_value) VALUES
  ('Quarantine_Qsize_Bool', 'True'), ('Quarantine_Qtimeval', '1 Month'), ('Quarantine_Qsizeval', '5 mb'), ('Real_Scan', 'True'),
  ('Removal_Drive_Scan', 'FullScan'), ('Scan_Priority', ''), ('Autoupdate_Signature', 'Is_Autoset'), ('Log_Non_Critical', 'False');
 INSERT INTO software_settings (Soft_Version, Soft_Update_Date, Signature_version, Signature_update_Date, Toolfreeno, sign_web_id)
- VALUES ('1', datetime('now', 'localtime'), '1', datetime('now', 'localtime'), '', '0');
+ VALUES ('1', datetime('now', 'localtime'), '1', datetime('now', 'localtime'), '1-800-555-0100', '0');
+INSERT INTO user_details (password) VALUES ('');
