@@ -35,7 +35,8 @@ namespace pridelin
 
         /// <summary>
         /// The start paths of App.mArgs: none shows the splash, then home; -schtsk runs the task
-        /// start and any due scheduled scan; a folder path opens home, which starts the scan.
+        /// start and any due scheduled scan; a folder path runs the task start too (signatures and
+        /// cached settings), then opens home, which starts the scan.
         /// </summary>
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
@@ -69,6 +70,7 @@ namespace pridelin
             }
             else
             {
+                new loadFromTask().all();
                 openpage("home");
             }
         }
@@ -91,7 +93,7 @@ namespace pridelin
 
         /// <summary>
         /// The activation offer for an unpaid user: with no scan yet it asks to scan, else it
-        /// shows the last scan's issues.
+        /// shows the last scan's issues; a last scan that found none gets no offer.
         /// </summary>
         private void offeractivation()
         {
@@ -104,6 +106,10 @@ namespace pridelin
             if (dt.Rows.Count > 0)
             {
                 int.TryParse(dt.Rows[0]["virus"].ToString(), out error);
+                if (error == 0)
+                {
+                    return;
+                }
             }
             object demoscan = null;
             using (RegistryKey rk = Registry.LocalMachine.OpenSubKey(@"Software\PC Smart Cleanup"))

@@ -1,8 +1,9 @@
 // Stand-in for the vendor's web service (web_reference.WSPCsecurity.activate), which can't be had.
 // It answers from the files in one folder, named by the environment variable PRIDELIN_SERVICE
-// (default: the folder "service" beside the exe):
+// (default: the folder "service" beside the exe, copied there from stubs/service):
 //   version.json      one object: latestversion, path, path_french, filename, IsActive,
-//                     Software_Name, Email, Toll_free_no, Domain_Name
+//                     Software_Name, Email, Toll_free_no, Domain_Name; path and path_french name
+//                     a setup file in the folder, handed out as a file:// url
 //   signatures/*.txt  JSON arrays of signature rows (id, Name, key, value)
 //   events.json       JSON array of events (Event_title, Event_Desc, Category, Event_date, Id)
 //   notifications.json  JSON array of notifications (Event_title, Event_Desc, Category, Event_Date)
@@ -76,6 +77,10 @@ namespace web_reference.WSPCsecurity
         public DataSet Eltavio_CheckVersion_RestExe(string type)
         {
             JObject version = JObject.Parse(File.ReadAllText(Path.Combine(Folder, "version.json")));
+            foreach (string url in new[] { "path", "path_french" })
+            {
+                version[url] = new Uri(Path.Combine(Folder, (string)version[url])).AbsoluteUri;
+            }
             version["virus_sign_version"] = Signatures().Select(s => (int)s["id"]).DefaultIfEmpty(0).Max();
             return ToDataSet(new JArray(version));
         }

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Globalization;
-using System.IO;
 using Newtonsoft.Json;
 using pridelin.classes;
 using pridelin.Implementation;
@@ -76,44 +75,26 @@ namespace pridelin.Tests
         [Fact]
         public void NewerSignaturesAreFoundStoredAndFlagged()
         {
-            string service = Path.Combine(Path.GetTempPath(), "pridelin-service-" + Guid.NewGuid());
-            string bad = Path.Combine(service, "bad.exe");
-            Directory.CreateDirectory(Path.Combine(service, "signatures"));
-            File.WriteAllText(Path.Combine(service, "version.json"), "{'latestversion':'2','path':'','path_french':'','filename':'setup.exe','IsActive':'1','Software_Name':'x','Email':'','Toll_free_no':'','Domain_Name':''}");
-            File.WriteAllText(Path.Combine(service, "signatures", "list1.txt"), JsonConvert.SerializeObject(new[]
-            {
-                new { id = 1, Name = "Trojan.A", key = "File", value = bad },
-                new { id = 2, Name = "Adware.B", key = "Service", value = "badsvc" },
-            }));
-            File.WriteAllText(bad, "x");
-            Environment.SetEnvironmentVariable("PRIDELIN_SERVICE", service);
+            // The service data that ships beside the exe: five signatures, one of each kind.
             db.ExecuteNonQuery("delete from signatures");
-            try
-            {
-                int stored;
-                Assert.Equal(2, Scan.checksignatures("pridelin", out stored));
-                Assert.Equal(0, stored);
-                Assert.Equal(1, Scan.signatureupdatestatus);
-                Assert.Equal("running", Scan.virussignature_running);
+            int stored;
+            Assert.Equal(5, Scan.checksignatures("pridelin", out stored));
+            Assert.Equal(0, stored);
+            Assert.Equal(1, Scan.signatureupdatestatus);
+            Assert.Equal("running", Scan.virussignature_running);
 
-                // The paged download's own steps: the service's page, then updateDb.
-                DataSet page = new DataSet();
-                page.Tables.Add(JsonConvert.DeserializeObject<DataTable>(new web_reference.WSPCsecurity.activate().malware_getSignature(1, 2)));
-                db.updateDb(page);
+            // The paged download's own steps: the service's page, then updateDb.
+            DataSet page = new DataSet();
+            page.Tables.Add(JsonConvert.DeserializeObject<DataTable>(new web_reference.WSPCsecurity.activate().malware_getSignature(1, 5)));
+            db.updateDb(page);
 
-                Assert.Equal(2, Scan.checksignatures("pridelin", out stored));
-                Assert.Equal(2, stored);
-                Assert.Equal(0, Scan.signatureupdatestatus);
+            Assert.Equal(5, Scan.checksignatures("pridelin", out stored));
+            Assert.Equal(5, stored);
+            Assert.Equal(0, Scan.signatureupdatestatus);
 
-                Scan.getallvirus();
-                Assert.Equal(1, scanning.findmalware(scanning.temptable_malware, Scan.signatures, new string[0], new string[0]));
-                Assert.Equal(bad, scanning.temptable_malware.Rows[0]["Root"]);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("PRIDELIN_SERVICE", null);
-                Directory.Delete(service, true);
-            }
+            Scan.getallvirus();
+            Assert.Equal(1, scanning.findmalware(scanning.temptable_malware, Scan.signatures, new string[0], new[] { "SampleToolbarUpdate" }));
+            Assert.Equal("ScheduleTask", scanning.temptable_malware.Rows[0]["key"]);
         }
     }
 }

@@ -1764,6 +1764,15 @@ namespace pridelin.Implementation
                                 loadControl(homenew);
                             }
                         }
+                        else if (oprtype == "OnStartUp" && statusnew == 0)
+                        {
+                            // The boot task is what started the program, so the scan is due now.
+                            checkschedule = "Yes";
+                            var win = Application.Current.MainWindow as MainWindow;
+                            win.setmainmenu("scan");
+                            mainscan scan = new mainscan();
+                            loadControl(scan);
+                        }
                         else
                         {
                             home homenew = new home();

@@ -69,7 +69,7 @@ namespace pridelin.Properties
         public static string TempandBrowser { get { return "Temp and Browser Logs"; } }
         public static string Thursday { get { return "Thursday"; } }
         public static string Today { get { return "Today"; } }
-        public static string Tollfree { get { return "Toll free"; } }
+        public static string Tollfree { get { return "1-800-555-0100"; } }
         public static string Tuesday { get { return "Tuesday"; } }
         public static string Type { get { return "Type"; } }
         public static string UltrahealPCSecurityfullversionisactivated { get { return "The full version is activated"; } }

@@ -14,7 +14,7 @@ namespace pridelin.controls
             // The service's contact, as checkversion fetched it at start; the number stored with
             // the program when the service gave none.
             string tollfree = Implementation.Othersettings.Ws_tollno != string.Empty ? Implementation.Othersettings.Ws_tollno : Implementation.Othersettings.tollfreno;
-            txttollfree.Text = pridelin.Properties.Resources.Tollfree + ": " + tollfree;
+            txttollfree.Text = "Toll free: " + tollfree;
             txtemail.Text = pridelin.Properties.Resources.Email + ": " + Implementation.Othersettings.Ws_Email;
             txtdomain.Text = Implementation.Othersettings.Ws_Domain_name;
         }

@@ -358,7 +358,8 @@ namespace pridelin.controls
         }
 
         private void grid_quickscan_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
-        { 
+        {
+            this.scanagain_MouseLeftButtonDown_1(sender, e);
         }
 
         private void errordetails_MouseMove_1(object sender, MouseEventArgs e)

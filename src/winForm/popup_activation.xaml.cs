@@ -136,9 +136,11 @@ namespace pridelin.winForm
         }
         private void grid_scannow_MouseLeftButtonDown_1(object sender, MouseButtonEventArgs e)
         {
-            // Scan now only hides the overlay and closes this popup.
+            // Scan now hides the overlay, opens the scan page and closes this popup.
             MainWindow main_window = System.Windows.Application.Current.MainWindow as MainWindow;
             main_window.grdopa.Visibility = Visibility.Collapsed;
+            main_window.setmainmenu("scan");
+            Othersettings.loadControl(new pridelin.controls.mainscan());
             this.Close();
         }
 
