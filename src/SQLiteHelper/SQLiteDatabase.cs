@@ -32,6 +32,17 @@ namespace SQLiteHelper
         }
 
         /// <summary>
+        /// Binds the values to @0, @1 and so on.
+        /// </summary>
+        private static void Bind(SQLiteCommand cmd, object[] values)
+        {
+            for (int i = 0; i < values.Length; i++)
+            {
+                cmd.Parameters.AddWithValue("@" + i, values[i]);
+            }
+        }
+
+        /// <summary>
         /// Runs one or more ';'-separated statements, with the values bound to @0, @1 and so on.
         /// Returns the rows affected, or -1 on error.
         /// </summary>
@@ -48,10 +59,7 @@ namespace SQLiteHelper
                     using (SQLiteConnection con = Open())
                     using (SQLiteCommand cmd = new SQLiteCommand(sql, con))
                     {
-                        for (int i = 0; i < values.Length; i++)
-                        {
-                            cmd.Parameters.AddWithValue("@" + i, values[i]);
-                        }
+                        Bind(cmd, values);
                         return cmd.ExecuteNonQuery();
                     }
                 }
@@ -76,10 +84,7 @@ namespace SQLiteHelper
                     using (SQLiteConnection con = Open())
                     using (SQLiteDataAdapter da = new SQLiteDataAdapter(sql, con))
                     {
-                        for (int i = 0; i < values.Length; i++)
-                        {
-                            da.SelectCommand.Parameters.AddWithValue("@" + i, values[i]);
-                        }
+                        Bind(da.SelectCommand, values);
                         da.Fill(dt);
                     }
                 }
@@ -147,7 +152,7 @@ namespace SQLiteHelper
         {
             DataTable logs = new DataTable();
             logs.Columns.Add("File_Name");
-            logs.Columns.Add("File_Location");
+            logs.Columns.Add("File_location");
             logs.Columns.Add("Delete_date");
             logs.Columns.Add("Scan_type");
             lock (Sync)
