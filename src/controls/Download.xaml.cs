@@ -11,6 +11,8 @@ using System.ComponentModel;
 using System.IO;
 using SQLiteHelper;
 using System.Diagnostics;
+using System.Globalization;
+using System.Runtime.InteropServices;
 using pridelin.winForm;
 using pridelin.Properties;
 
@@ -122,7 +124,7 @@ namespace pridelin.controls
                     soft_set_id = dt.Rows[0]["sign_web_id"].ToString();
                 }
 
-                if (float.Parse(websvcexeversion.ToString()) > float.Parse(currversion.ToString()))
+                if (float.Parse(websvcexeversion.ToString(), CultureInfo.InvariantCulture) > float.Parse(currversion.ToString(), CultureInfo.InvariantCulture))
                 {
                     Exedownload();
                     checkval = "1";
@@ -140,7 +142,8 @@ namespace pridelin.controls
             double progresssize = double.Parse(e.BytesReceived.ToString());
             double downloadsize = double.Parse(e.TotalBytesToReceive.ToString());
 
-            double perprogress = (progresssize / downloadsize) * 100;
+            // With no content length the total is -1 or 0, so the percentage stays 0.
+            double perprogress = downloadsize > 0 ? (progresssize / downloadsize) * 100 : 0;
 
             progressBar.Value = int.Parse(Math.Truncate(perprogress).ToString());
 
@@ -153,6 +156,14 @@ namespace pridelin.controls
 
         private void client_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
+            // A failed, cancelled or unsigned download raises no version and is not run, so the
+            // update is offered again.
+            if (checkval == "1" && (e.Error != null || e.Cancelled || !IsTrustedFile(Downloadloc)))
+            {
+                msgboxnotice.ShowBox(Properties.Resources.Error, Properties.Resources.SomeerroroccuredPleasetryagain);
+                this.Close();
+                return;
+            }
             if (checkval == "1")
             {
                 try
@@ -218,7 +229,62 @@ namespace pridelin.controls
             }
             catch
             {
+                msgboxnotice.ShowBox(Properties.Resources.Error, Properties.Resources.SomeerroroccuredPleasetryagain);
+                this.Close();
             }
+        }
+
+        // Windows' Authenticode check (WinVerifyTrust): true only for a file whose signature is
+        // intact and chains to a trusted root.
+        private static bool IsTrustedFile(string path)
+        {
+            WinTrustFileInfo file = new WinTrustFileInfo { cbStruct = Marshal.SizeOf(typeof(WinTrustFileInfo)), pcwszFilePath = path };
+            IntPtr pFile = Marshal.AllocHGlobal(file.cbStruct);
+            try
+            {
+                Marshal.StructureToPtr(file, pFile, false);
+                // WTD_UI_NONE, WTD_REVOKE_NONE, WTD_CHOICE_FILE
+                WinTrustData data = new WinTrustData { cbStruct = Marshal.SizeOf(typeof(WinTrustData)), dwUIChoice = 2, fdwRevocationChecks = 0, dwUnionChoice = 1, pFile = pFile };
+                return WinVerifyTrust(IntPtr.Zero, new Guid("00AAC56B-CD44-11d0-8CC2-00C04FC295EE"), ref data) == 0;
+            }
+            catch
+            {
+                return false;
+            }
+            finally
+            {
+                Marshal.DestroyStructure(pFile, typeof(WinTrustFileInfo));
+                Marshal.FreeHGlobal(pFile);
+            }
+        }
+
+        [DllImport("wintrust.dll", CharSet = CharSet.Unicode)]
+        private static extern int WinVerifyTrust(IntPtr hwnd, [MarshalAs(UnmanagedType.LPStruct)] Guid pgActionID, ref WinTrustData pWVTData);
+
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+        private struct WinTrustFileInfo
+        {
+            public int cbStruct;
+            public string pcwszFilePath;
+            public IntPtr hFile;
+            public IntPtr pgKnownSubject;
+        }
+
+        [StructLayout(LayoutKind.Sequential)]
+        private struct WinTrustData
+        {
+            public int cbStruct;
+            public IntPtr pPolicyCallbackData;
+            public IntPtr pSIPClientData;
+            public int dwUIChoice;
+            public int fdwRevocationChecks;
+            public int dwUnionChoice;
+            public IntPtr pFile;
+            public int dwStateAction;
+            public IntPtr hWVTStateData;
+            public IntPtr pwszURLReference;
+            public int dwProvFlags;
+            public int dwUIContext;
         }
 
         private void close_Click(object sender, RoutedEventArgs e)

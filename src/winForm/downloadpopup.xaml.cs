@@ -171,9 +171,14 @@ namespace pridelin.winForm
 
         void backgroundWorker1_Completed(object sender, RunWorkerCompletedEventArgs e)
         {
-            // Runs however the download ended, because download_virus swallows all exceptions. The
-            // application restarts even if no page was stored.
+            // download_virus swallows all exceptions; a failed page leaves st at "fail", and the
+            // pages stored so far stay, so the next check resumes after them.
             Close();
+            if (st == "fail")
+            {
+                msgboxnotice.ShowBox(pridelin.Properties.Resources.Error, pridelin.Properties.Resources.SomeerroroccuredPleasetryagain);
+                return;
+            }
             System.Windows.Application.Current.Shutdown();
             System.Windows.Forms.Application.Restart();
         }
@@ -262,9 +267,8 @@ namespace pridelin.winForm
                             DataTable dt = new DataTable();
                             DataSet ds = new DataSet();
 
-                            // If the objval fallback also throws, the exception leaves the loop.
-                            // The remaining pages are skipped and download_viruschk stays
-                            // "running".
+                            // If the objval fallback also throws, the exception leaves the loop
+                            // and the remaining pages are skipped.
                             try
                             {
                                 dt = Othersettings.DerializeDataTable(objval_ip.malware_getSignature(LIdval, GIdval));
@@ -292,6 +296,8 @@ namespace pridelin.winForm
 
             catch
             {
+                download_viruschk = "";
+                st = "fail";
             }
             MemoryManagement.FlushMemory();
             if (th_pross != null)

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -64,7 +65,7 @@ namespace pridelin.winForm
                     {
 
                         //Setting the product version and signature version
-                        soft_Version = float.Parse(Scan.tbl_software_settings.Rows[0]["Soft_Version"].ToString());
+                        soft_Version = float.Parse(Scan.tbl_software_settings.Rows[0]["Soft_Version"].ToString(), CultureInfo.InvariantCulture);
                         soft_Update_Date = Scan.tbl_software_settings.Rows[0]["Soft_Update_Date"].ToString();
                         App_Sign_version = Scan.tbl_software_settings.Rows[0]["Signature_version"].ToString();
                         sign_update_date = Scan.tbl_software_settings.Rows[0]["Signature_update_Date"].ToString();
@@ -135,8 +136,7 @@ namespace pridelin.winForm
             {
                 DataSet getconnection = new DataSet();
                 // The objval_IP service is tried first, and objval only when that call throws. If
-                // both throw, getconnection stays an empty DataSet and Tables[0] throws, so the
-                // outer catch shows the no-update message.
+                // both throw, the connection error is shown.
                 try
                 {
                     getconnection = objval_IP.Eltavio_CheckVersion_RestExe(MainWindow.checkversiontype);
@@ -148,7 +148,13 @@ namespace pridelin.winForm
                         getconnection = objval.Eltavio_CheckVersion_RestExe(MainWindow.checkversiontype);
                     }
                     catch (Exception ex)
-                    { }
+                    {
+                        popupmsg objpopupmsg = new popupmsg(pridelin.Properties.Resources.Alert, "", pridelin.Properties.Resources.InternetconnectionError, "", "", pridelin.Properties.Resources.ok);
+                        objpopupmsg.Owner = window;
+                        objpopupmsg.ShowDialog();
+                        MainWindow.mfobj.grdopa.Visibility = System.Windows.Visibility.Visible;
+                        return;
+                    }
                 }
                 if (getconnection.Tables[0].Rows.Count > 0)
                 {
@@ -163,8 +169,8 @@ namespace pridelin.winForm
                       {
                         Exepath = getconnection.Tables[0].Rows[0]["path_french"].ToString();
                       }
-                    Ws_Sign_version = float.Parse(getconnection.Tables[0].Rows[0]["virus_sign_version"].ToString());
-                    Ws_soft_version = float.Parse(getconnection.Tables[0].Rows[0]["latestversion"].ToString());
+                    Ws_Sign_version = float.Parse(getconnection.Tables[0].Rows[0]["virus_sign_version"].ToString(), CultureInfo.InvariantCulture);
+                    Ws_soft_version = float.Parse(getconnection.Tables[0].Rows[0]["latestversion"].ToString(), CultureInfo.InvariantCulture);
                 }
                 if (Exepath != null)
                 {
