@@ -147,8 +147,8 @@ namespace pridelin.Implementation
         /// </summary>
         public static DataTable dfit = new DataTable();
         /// <summary>
-        /// Running id for rows added to dfit. It is only incremented, in DeleteDirectory, and is
-        /// shared by every cleanup run in the process.
+        /// Running id for rows added to dfit: reset by each cleanup run, incremented in
+        /// DeleteDirectory.
         /// </summary>
         private static int i = 0;
 
@@ -272,10 +272,11 @@ namespace pridelin.Implementation
                 {
                     Process currentproc = procs[i];
                     // The match is a case-insensitive prefix test, so "chrome" ends any process
-                    // whose name starts with it. One try covers the whole loop, so the first Kill
-                    // that throws leaves the remaining processes running.
+                    // whose name starts with it. A Kill that throws skips only that process.
                     if (currentproc.ProcessName.ToLower().StartsWith(ProcessName))
-                        currentproc.Kill();
+                    {
+                        try { currentproc.Kill(); } catch { }
+                    }
                 }
             }
             catch
@@ -295,8 +296,10 @@ namespace pridelin.Implementation
             // UI thread.
             Dispatcher.CurrentDispatcher.Invoke(new Action(() =>
             {
-                // The table is created on each run. Tables.Add fails if a table named
-                // "virusfounder" is still in myds.
+                // The table is created on each run, after any left by an earlier run is removed,
+                // and its ids start again at 1.
+                myds.Tables.Clear();
+                i = 0;
                 dfit = myds.Tables.Add("virusfounder");
                 DataColumn idcol = new DataColumn();
                 idcol.DataType = Type.GetType("System.String");
@@ -460,7 +463,8 @@ namespace pridelin.Implementation
                 }
             }
 
-            for (int i = 0; i < dataSet.Tables[0].Rows.Count; i++)
+            // With no reply from either service there is no table, and nothing is fetched.
+            for (int i = 0; dataSet.Tables.Count > 0 && i < dataSet.Tables[0].Rows.Count; i++)
             {
                 // This is checked before every row. Once "ok" is set, no further file is fetched
                 // in this process, and it is set only after the whole list has been walked.
@@ -875,7 +879,7 @@ namespace pridelin.Implementation
                                     delQuar_Daylogs = "delete from quarantine_logs where strftime('%Y-%m-%d', created_on) <'" + setdate + "'";
                                 }
 
-                                sql = delQuar_Daylogs + ";" + sql;
+                                sql = delQuar_Daylogs + ";";
                                 int cnt = SQL_data.ExecuteNonQuery(sql);
                             }
                         }
@@ -931,6 +935,7 @@ namespace pridelin.Implementation
                             reportfilesize = Convert.ToInt32(reportlen);
 
                             float sizein = 0.00f;
+                            DelQuarsizelogs = "";
 
                             if (DTvalues.Rows.Count > 0)
                             {
@@ -964,7 +969,7 @@ namespace pridelin.Implementation
                                     }
 
 
-                                    sql = DelQuarsizelogs + ";" + sql;
+                                    sql = DelQuarsizelogs + ";";
                                     int cnt = SQL_data.ExecuteNonQuery(sql);
 
                                 }
@@ -1456,7 +1461,7 @@ namespace pridelin.Implementation
       /// </summary>
         public void TruncateScheduleDetails()
         {
-            sql += "Delete from Schedule_Details;";
+            sql = "Delete from Schedule_Details;";
             int cnt = SQL_data.ExecuteNonQuery(sql);
         }
 
@@ -1536,11 +1541,10 @@ namespace pridelin.Implementation
                                 // method runs. Task times are therefore compared with construction
                                 // time.
                                 string CurrentTime = systime.ToString(format);
-                                // "hh" is the 12-hour clock with no AM/PM marker, so 09:30 and
-                                // 21:30 both format as "09:30" and compare equal. Seconds are
-                                // dropped by the format, so the match is to the minute.
-                                if (Convert.ToDateTime(LastRunTime).ToString("hh:mm")
-                                     == Convert.ToDateTime(CurrentTime).ToString("hh:mm"))
+                                // "HH" is the 24-hour clock. Seconds are dropped by the format, so
+                                // the match is to the minute.
+                                if (Convert.ToDateTime(LastRunTime).ToString("HH:mm")
+                                     == Convert.ToDateTime(CurrentTime).ToString("HH:mm"))
                                 {                                   
 
                                     // Each branch writes its own taskschdl code: 5 Daily Full, 6
@@ -1574,8 +1578,8 @@ namespace pridelin.Implementation
                             {
                                 string LastRunTime = t.NextRunTime.ToString(format);
                                 string CurrentTime = systime.ToString(format);
-                                if (Convert.ToDateTime(LastRunTime).ToString("hh:mm")
-                                     == Convert.ToDateTime(CurrentTime).ToString("hh:mm"))
+                                if (Convert.ToDateTime(LastRunTime).ToString("HH:mm")
+                                     == Convert.ToDateTime(CurrentTime).ToString("HH:mm"))
                                 {                                   
 
                                     pridelin.Properties.Settings.Default.taskschdl = "6";
@@ -1609,17 +1613,17 @@ namespace pridelin.Implementation
                                 string LastRunTime = t.NextRunTime.ToString(format);
                                 string CurrentTime = systime.ToString(format);
                                 // A Weekly match needs the same weekday as well as the same
-                                // 12-hour time.
+                                // time.
                                 if (Convert.ToDateTime(LastRunTime).DayOfWeek == Convert.ToDateTime(CurrentTime).DayOfWeek)
                                 {
-                                    if (Convert.ToDateTime(LastRunTime).ToString("hh:mm")
-                                     == Convert.ToDateTime(CurrentTime).ToString("hh:mm"))
+                                    if (Convert.ToDateTime(LastRunTime).ToString("HH:mm")
+                                     == Convert.ToDateTime(CurrentTime).ToString("HH:mm"))
                                     {                                       
 
                                         pridelin.Properties.Settings.Default.taskschdl = "7";
                                         checkschedule = "Yes";
                                         var win = Application.Current.MainWindow as MainWindow;
-                                        win.setmainmenu("home");
+                                        win.setmainmenu("scan");
                                         mainscan scan = new mainscan();
 
                                         loadControl(scan);
@@ -1656,8 +1660,8 @@ namespace pridelin.Implementation
                                 string CurrentTime = systime.ToString(format);
                                 if (Convert.ToDateTime(LastRunTime).DayOfWeek == Convert.ToDateTime(CurrentTime).DayOfWeek)
                                 {
-                                    if (Convert.ToDateTime(LastRunTime).ToString("hh:mm")
-                                     == Convert.ToDateTime(CurrentTime).ToString("hh:mm"))
+                                    if (Convert.ToDateTime(LastRunTime).ToString("HH:mm")
+                                     == Convert.ToDateTime(CurrentTime).ToString("HH:mm"))
                                     {                                      
 
                                         pridelin.Properties.Settings.Default.taskschdl = "8";
@@ -1699,10 +1703,10 @@ namespace pridelin.Implementation
                                 string LastRunTime = t.LastRunTime.ToString(format);
                                 string CurrentTime = systime.ToString(format);
                                 // Monthly compares date and time together. It matches only when
-                                // the task last ran on the same day and in the same 12-hour minute
+                                // the task last ran on the same day and in the same minute
                                 // as systime.
-                                if (Convert.ToDateTime(LastRunTime).ToString("dd-MM-yyyy hh:mm")
-                                     == Convert.ToDateTime(CurrentTime).ToString("dd-MM-yyyy hh:mm"))
+                                if (Convert.ToDateTime(LastRunTime).ToString("dd-MM-yyyy HH:mm")
+                                     == Convert.ToDateTime(CurrentTime).ToString("dd-MM-yyyy HH:mm"))
                                 {                                   
 
                                     pridelin.Properties.Settings.Default.taskschdl = "9";
@@ -1736,8 +1740,8 @@ namespace pridelin.Implementation
                             {
                                 string LastRunTime = t.LastRunTime.ToString(format);
                                 string CurrentTime = systime.ToString(format);
-                                if (Convert.ToDateTime(LastRunTime).ToString("dd-MM-yyyy hh:mm")
-                                     == Convert.ToDateTime(CurrentTime).ToString("dd-MM-yyyy hh:mm"))
+                                if (Convert.ToDateTime(LastRunTime).ToString("dd-MM-yyyy HH:mm")
+                                     == Convert.ToDateTime(CurrentTime).ToString("dd-MM-yyyy HH:mm"))
                                 {                                   
 
                                     pridelin.Properties.Settings.Default.taskschdl = "10";
@@ -1787,6 +1791,7 @@ namespace pridelin.Implementation
                         home homenew = new home();
                         loadControl(homenew);
                     }
+                    taskservice.Dispose();
                 }));
             }
             catch (Exception)

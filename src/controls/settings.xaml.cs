@@ -104,8 +104,7 @@ namespace pridelin.controls
 
         /// <summary>
         /// Copied from schIsclose. A value of 1 means a stored schedule is loaded into the Schedule
-        /// tab. When a schedule is then registered, the task named in strschdlname is deleted, and
-        /// SaveScan_Details takes the update path.
+        /// tab. When a schedule is then registered, the task named in strschdlname is deleted.
         /// </summary>
         int isclose = 0;
         /// <summary>
@@ -220,6 +219,7 @@ namespace pridelin.controls
                 // Shows the day number of the next run, for example "15".
                 taskdefination.Text = Properties.Resources.DescriptionAt + monthly.NextRunTime.ToString("HH:mm tt") + Properties.Resources.on_Date + monthly.NextRunTime.Day.ToString();
             }
+            ts.Dispose(); t.Dispose(); ma.Dispose(); tn.Dispose();
         }
 
         #region Settings Navigation
@@ -415,6 +415,8 @@ namespace pridelin.controls
             btnok.Visibility = System.Windows.Visibility.Hidden;
             btnenscdl.Visibility = System.Windows.Visibility.Visible;
             btndisscdl.Visibility = System.Windows.Visibility.Visible;
+            btnenscdl.IsEnabled = true;
+            btndisscdl.IsEnabled = true;
             // Opening the Schedule tab always resets the scan type to Full Scan, overriding
             // whatever callScheduler restored.
             fullScan.IsChecked = true;
@@ -502,6 +504,10 @@ namespace pridelin.controls
             btnok.IsEnabled = true;
             btnenscdl.IsEnabled = false;
             btndisscdl.IsEnabled = false;
+
+            btnok.Visibility = System.Windows.Visibility.Visible;
+            btnenscdl.Visibility = System.Windows.Visibility.Hidden;
+            btndisscdl.Visibility = System.Windows.Visibility.Hidden;
         }
         #endregion
 
@@ -517,8 +523,7 @@ namespace pridelin.controls
             {
                 isprotect = "False";
                 src = objoth.returnoff();
-                key = Registry.LocalMachine.OpenSubKey("Software", true);
-                key = key.CreateSubKey(@"PC Smart Cleanup\Settings");
+                key = Registry.LocalMachine.CreateSubKey(@"Software\PC Smart Cleanup\Settings");
                 key.SetValue("sys_tray", "0");
                 key.Close();
             }
@@ -526,8 +531,7 @@ namespace pridelin.controls
             {
                 isprotect = "True";
                 src = objoth.returnon();
-                key = Registry.LocalMachine.OpenSubKey("Software", true);
-                key = key.CreateSubKey(@"PC Smart Cleanup\Settings");
+                key = Registry.LocalMachine.CreateSubKey(@"Software\PC Smart Cleanup\Settings");
                 key.SetValue("sys_tray", "1");
                 key.Close();
             }
@@ -1002,7 +1006,7 @@ namespace pridelin.controls
 
                     if (Properties.Settings.Default.GeneralSetting == "1")
                     {
-                        if (gensettingsval != null || gensettingsval != "")
+                        if (gensettingsval != null && gensettingsval != "")
                         {
                             objoth.Insertsettingval("", gensettingsval);
                         }
@@ -1010,7 +1014,7 @@ namespace pridelin.controls
 
                     if (Properties.Settings.Default.ScanSetting == "1")
                     {
-                        if (scansettingsval != null || scansettingsval != "")
+                        if (scansettingsval != null && scansettingsval != "")
                         {
                             objoth.Insertsettingval("", scansettingsval); ;
                         }
@@ -1018,7 +1022,7 @@ namespace pridelin.controls
 
                     if (Properties.Settings.Default.NotificationSetting == "1")
                     {
-                        if (notisettingsval != null || notisettingsval != "")
+                        if (notisettingsval != null && notisettingsval != "")
                         {
                             objoth.Insertsettingval("", notisettingsval);
                         }
@@ -1026,7 +1030,7 @@ namespace pridelin.controls
 
                     if (Properties.Settings.Default.UpdateSetting == "1")
                     {
-                        if (updatesettingsval != null || updatesettingsval != "")
+                        if (updatesettingsval != null && updatesettingsval != "")
                         {
                             objoth.Insertsettingval("", updatesettingsval);
                         }
@@ -1034,7 +1038,7 @@ namespace pridelin.controls
 
                     if (Properties.Settings.Default.ReportSetting == "1")
                     {
-                        if (reportsettingsval != null || reportsettingsval != "")
+                        if (reportsettingsval != null && reportsettingsval != "")
                         {
                             objoth.Insertsettingval("", reportsettingsval);
                         }
@@ -1042,7 +1046,7 @@ namespace pridelin.controls
 
                     if (Properties.Settings.Default.Quarantinesetting == "1")
                     {
-                        if (qaurantinesettingsval != null || qaurantinesettingsval != "")
+                        if (qaurantinesettingsval != null && qaurantinesettingsval != "")
                         {
                             objoth.Insertsettingval("", qaurantinesettingsval);
                         }
@@ -1701,13 +1705,13 @@ namespace pridelin.controls
                 ((ComboBoxItem)dates.SelectedItem).Content = Properties.Settings.Default.strschldate.ToString();
                 if (Properties.Settings.Default.strschdlname.ToString().ToLower() == "quick scan")
                 {
-                    quickScan.IsChecked = false;
-                    fullScan.IsChecked = true;
+                    quickScan.IsChecked = true;
+                    fullScan.IsChecked = false;
                 }
                 else
                 {
-                    quickScan.IsChecked = true;
-                    fullScan.IsChecked = false;
+                    quickScan.IsChecked = false;
+                    fullScan.IsChecked = true;
                 }
             }
 
@@ -1727,8 +1731,8 @@ namespace pridelin.controls
                 // XAML item and the branch below, so the two must change together.
                 if (rptsccombo.SelectionBoxItem.ToString().Trim() != null && rptsccombo.SelectionBoxItem.ToString().Trim() != Properties.Resources.Select)
                 {
-                    // Anything thrown while building or registering the task lands in the empty
-                    // catch below. The user sees no message, and SaveScan_Details is not reached.
+                    // Anything thrown while building or registering the task lands in the catch
+                    // below, which tells the user; SaveScan_Details is not reached.
                     try
                     {
                         using (TaskService tss = new TaskService())
@@ -1738,7 +1742,7 @@ namespace pridelin.controls
 
                             td.Principal.LogonType = TaskLogonType.InteractiveTokenOrPassword;
                             // RunLevel Highest makes the task run elevated. Registering such a
-                            // task needs matching rights, and a refusal ends in the silent catch.
+                            // task needs matching rights, and a refusal ends in the catch.
                             td.Principal.RunLevel = TaskRunLevel.Highest;
 
 
@@ -1945,7 +1949,7 @@ namespace pridelin.controls
                     }
                     catch (Exception)
                     {
-
+                        msgboxnotice.ShowBox(Properties.Resources.Warning, Properties.Resources.SomeerroroccuredPleasetryagain);
                     }
                     MemoryManagement.FlushMemory();
                 }
@@ -2093,10 +2097,9 @@ namespace pridelin.controls
 
                 String strQueryf = "";
                 String strScheduleQuery = "";
-                // The insert path runs when the screen was not opened on a stored schedule
-                // (isclose 0) and no matching row was found. Every other case takes the update
-                // path below.
-                if (isclose == 0 && taskval != 1)
+                // The insert path runs when no matching row was found; a found row takes the
+                // update path below.
+                if (taskval != 1)
                 {
                     System.Collections.Generic.Dictionary<string, string> schld = new System.Collections.Generic.Dictionary<string, string>();
                     schld.Add("opr_type", rptcmbval.ToString());
@@ -2199,7 +2202,7 @@ namespace pridelin.controls
                         daysval = days.SelectionBoxItem.ToString();
                         tasknamenew = taskname.ToString();
                         datesval = "1";
-                        if (Convert.ToInt32(hourval) > (12)) { hourval = hourval + ":" + minuteval + ":" + secondval + " PM"; } else { hourval = hourval + ":" + minuteval + ":" + secondval + " AM"; }
+                        if (Convert.ToInt32(hourval) >= (12)) { hourval = hourval + ":" + minuteval + ":" + secondval + " PM"; } else { hourval = hourval + ":" + minuteval + ":" + secondval + " AM"; }
                     }
                     else
                     {
@@ -2211,7 +2214,7 @@ namespace pridelin.controls
                         daysval = days.SelectionBoxItem.ToString();
                         tasknamenew = taskname.ToString();
                         datesval = dates.SelectionBoxItem.ToString();
-                        if (Convert.ToInt32(hourval) > (12)) { hourval = hourval + ":" + minuteval + ":" + secondval + " PM"; } else { hourval = hourval + ":" + minuteval + ":" + secondval + " AM"; }
+                        if (Convert.ToInt32(hourval) >= (12)) { hourval = hourval + ":" + minuteval + ":" + secondval + " PM"; } else { hourval = hourval + ":" + minuteval + ":" + secondval + " AM"; }
                     }
 
                     scantypenew = "";
