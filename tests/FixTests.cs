@@ -24,11 +24,18 @@ namespace pridelin.Tests
             File.WriteAllText(file, "x");
             string id = ErrorRow(Path.GetFileName(file), file, "File");
             cleaning.load_cleaning();
-            cleaning.dt_cleaning_files.Rows.Clear();
+            foreach (DataTable t in cleaning.myds_cleaning.Tables)
+            {
+                t.Rows.Clear();
+            }
             cleaning.dt_cleaning_files.Rows.Add(Path.GetFileName(file), file, id);
+            pridelin.Implementation.Scan.mal_process = "running";
 
-            cleaning.cleaning_files();
+            // The whole fix, as the view-details screen starts it; the system tasks folder is
+            // unreadable here, and the fix goes on.
+            cleaning.CleanallFunction();
 
+            Assert.Equal("Completed", pridelin.Implementation.Scan.mal_process);
             Assert.False(File.Exists(file));
             Assert.Equal(0, db.GetDataTable("select * from Error_Details where id=" + id).Rows.Count);
             DataTable log = db.GetDataTable("select * from Virus_delete_logs where File_Location='" + file + "'");

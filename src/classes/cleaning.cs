@@ -355,7 +355,8 @@ namespace pridelin.classes
                     if (sc != null)
                     {
                         // A service that is already Stopped or StopPending is not asked to stop
-                        // again; the delete command is sent directly.
+                        // again; the delete command is sent directly. A service that can't be
+                        // stopped is still marked for deletion.
                         if (sc.Status.Equals(ServiceControllerStatus.Stopped) | sc.Status.Equals(ServiceControllerStatus.StopPending))
                         {
                             // Only the last path segment of the name is passed, with shell
@@ -387,7 +388,7 @@ namespace pridelin.classes
                            
 
                           
-                                sc.Stop();
+                                try { sc.Stop(); } catch { }
                                 string chk = "sc delete " + CmdSafe(Path.GetFileName(dttarr["name"].ToString())) + " & Exit";
                                 ProcessStartInfo YtmThumbnails = new ProcessStartInfo("cmd.exe");
                                 YtmThumbnails.WindowStyle = ProcessWindowStyle.Hidden;
@@ -410,13 +411,13 @@ namespace pridelin.classes
                     else
                     {
                         // Fallback: the first service whose ServiceName contains the row's name as
-                        // a substring.
+                        // a substring; that service's own name is deleted.
                         ServiceController sc1 = ServiceController.GetServices().FirstOrDefault(s => s.ServiceName.Contains(dttarr["name"].ToString()));
                         if (sc1 != null)
                         {
                             if (sc1.Status.Equals(ServiceControllerStatus.Stopped) | sc1.Status.Equals(ServiceControllerStatus.StopPending))
                             {
-                                string chk = "sc delete " + CmdSafe(Path.GetFileName(dttarr["name"].ToString())) + " & Exit";
+                                string chk = "sc delete " + CmdSafe(sc1.ServiceName) + " & Exit";
                                 ProcessStartInfo YtmThumbnails = new ProcessStartInfo("cmd.exe");
                                 YtmThumbnails.WindowStyle = ProcessWindowStyle.Hidden;
                                 YtmThumbnails.CreateNoWindow = true;
@@ -438,8 +439,8 @@ namespace pridelin.classes
                             {
 
                               
-                                    sc1.Stop();
-                                    string chk = "sc delete " + CmdSafe(Path.GetFileName(dttarr["name"].ToString())) + " & Exit";
+                                    try { sc1.Stop(); } catch { }
+                                    string chk = "sc delete " + CmdSafe(sc1.ServiceName) + " & Exit";
                                     ProcessStartInfo YtmThumbnails = new ProcessStartInfo("cmd.exe");
                                     YtmThumbnails.WindowStyle = ProcessWindowStyle.Hidden;
                                     YtmThumbnails.CreateNoWindow = true;
@@ -462,7 +463,8 @@ namespace pridelin.classes
                 }
 
                 // Second pass over the same rows, this time matched against DisplayName, for rows
-                // that hold a display name rather than a service name.
+                // that hold a display name rather than a service name; sc delete is given the
+                // matched service's name.
                 foreach (DataRow dttarr in dt_cleaning_services.Rows)
                 {
                     ServiceController sc = ServiceController.GetServices().FirstOrDefault(s => s.DisplayName == dttarr["name"].ToString());
@@ -470,7 +472,7 @@ namespace pridelin.classes
                     {
                         if (sc.Status.Equals(ServiceControllerStatus.Stopped) | sc.Status.Equals(ServiceControllerStatus.StopPending))
                         {
-                            string chk = "sc delete " + CmdSafe(Path.GetFileName(dttarr["name"].ToString())) + " & Exit";
+                            string chk = "sc delete " + CmdSafe(sc.ServiceName) + " & Exit";
                             ProcessStartInfo YtmThumbnails = new ProcessStartInfo("cmd.exe");
                             YtmThumbnails.WindowStyle = ProcessWindowStyle.Hidden;
                             YtmThumbnails.CreateNoWindow = true;
@@ -493,8 +495,8 @@ namespace pridelin.classes
 
 
                           
-                                sc.Stop();
-                                string chk = "sc delete " + CmdSafe(Path.GetFileName(dttarr["name"].ToString())) + " & Exit";
+                                try { sc.Stop(); } catch { }
+                                string chk = "sc delete " + CmdSafe(sc.ServiceName) + " & Exit";
                                 ProcessStartInfo YtmThumbnails = new ProcessStartInfo("cmd.exe");
                                 YtmThumbnails.WindowStyle = ProcessWindowStyle.Hidden;
                                 YtmThumbnails.CreateNoWindow = true;
@@ -520,7 +522,7 @@ namespace pridelin.classes
                         {
                             if (sc1.Status.Equals(ServiceControllerStatus.Stopped) | sc1.Status.Equals(ServiceControllerStatus.StopPending))
                             {
-                                string chk = "sc delete " + CmdSafe(Path.GetFileName(dttarr["name"].ToString())) + " & Exit";
+                                string chk = "sc delete " + CmdSafe(sc1.ServiceName) + " & Exit";
                                 ProcessStartInfo YtmThumbnails = new ProcessStartInfo("cmd.exe");
                                 YtmThumbnails.WindowStyle = ProcessWindowStyle.Hidden;
                                 YtmThumbnails.CreateNoWindow = true;
@@ -542,8 +544,8 @@ namespace pridelin.classes
                             {
 
                           
-                                    sc1.Stop();
-                                    string chk = "sc delete " + CmdSafe(Path.GetFileName(dttarr["name"].ToString())) + " & Exit";
+                                    try { sc1.Stop(); } catch { }
+                                    string chk = "sc delete " + CmdSafe(sc1.ServiceName) + " & Exit";
                                     ProcessStartInfo YtmThumbnails = new ProcessStartInfo("cmd.exe");
                                     YtmThumbnails.WindowStyle = ProcessWindowStyle.Hidden;
                                     YtmThumbnails.CreateNoWindow = true;
@@ -628,9 +630,15 @@ namespace pridelin.classes
             }
             scanning.statusobject = "Stoping Tasks...";
             // Task definition files are named after their task, so the file name is matched
-            // against the schedule-task rows. This GetFiles call sits outside any try, so an
-            // unreadable folder throws out of this method.
-            string[] fileEntries = Directory.GetFiles("C:\\Windows\\System32\\Tasks\\");
+            // against the schedule-task rows. An unreadable folder gives no files.
+            string[] fileEntries = new string[0];
+            try
+            {
+                fileEntries = Directory.GetFiles("C:\\Windows\\System32\\Tasks\\");
+            }
+            catch
+            {
+            }
             foreach (string filename in fileEntries)
             {
                 string path_name = filename;
@@ -640,9 +648,9 @@ namespace pridelin.classes
                     {
                         // schtasks removes the task through the scheduler. The file is then also
                         // deleted directly, whether or not schtasks has finished.
-                        string chk = "schtasks /delete /tn " + CmdSafe(Path.GetFileName(path_name)) + " /f & Exit";
-                        ProcessStartInfo YtmThumbnails = new ProcessStartInfo("cmd.exe");
-                        YtmThumbnails.Arguments = "runas /env /user:Administrator /K \"" + chk + "\"";
+                        // schtasks is run directly, the task name quoted as one argument.
+                        ProcessStartInfo YtmThumbnails = new ProcessStartInfo("schtasks.exe");
+                        YtmThumbnails.Arguments = "/delete /tn \"" + CmdSafe(Path.GetFileName(path_name)) + "\" /f";
                         YtmThumbnails.UseShellExecute = true;
                         Process.Start(YtmThumbnails);
                         int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
@@ -664,7 +672,14 @@ namespace pridelin.classes
             }
             // Task files in this folder are only deleted; they get no schtasks call and no log
             // row.
-            string[] fileEntries1 = Directory.GetFiles("C:\\Windows\\Tasks\\");
+            string[] fileEntries1 = new string[0];
+            try
+            {
+                fileEntries1 = Directory.GetFiles("C:\\Windows\\Tasks\\");
+            }
+            catch
+            {
+            }
             foreach (string filename in fileEntries1)
             {
                 string path_name = filename;
@@ -804,8 +819,8 @@ namespace pridelin.classes
         #region "Uninstall Program"
         /// <summary>
         /// Searches installed products through WMI for one whose Name equals ProgramName exactly,
-        /// and invokes Uninstall on the first match. Returns false when no product matches or the
-        /// query fails. An error on one product is ignored and the search moves on. Win32_Product
+        /// and invokes Uninstall on the first match. Returns true when Uninstall answers 0, false
+        /// when it fails, no product matches or the query fails. An error on one product is ignored and the search moves on. Win32_Product
         /// enumeration reads every installed product, so this call can take a long time.
         /// </summary>
         public static bool UninstallProgram(string ProgramName)
@@ -820,7 +835,7 @@ namespace pridelin.classes
                         if (objects["Name"].ToString() == ProgramName)
                         {
                             object o = objects.InvokeMethod("Uninstall", null);
-                            return (bool)(o);
+                            return Convert.ToUInt32(o) == 0;
                         }
                     }
                     catch (Exception)
@@ -1158,9 +1173,11 @@ namespace pridelin.classes
                                         // DotNetZip rewrites the archive on Save. A missing entry,
                                         // a locked archive or a bad path is ignored. .rar archives
                                         // are never opened.
-                                        Ionic.Zip.ZipFile xarchive = new Ionic.Zip.ZipFile(Type);
-                                        xarchive.RemoveEntry(name);
-                                        xarchive.Save();
+                                        using (Ionic.Zip.ZipFile xarchive = new Ionic.Zip.ZipFile(Type))
+                                        {
+                                            xarchive.RemoveEntry(name);
+                                            xarchive.Save();
+                                        }
                                     }
                                     catch
                                     {
@@ -1230,17 +1247,17 @@ namespace pridelin.classes
 
                 dc = new DataColumn();
                 dc.DataType = System.Type.GetType("System.String");
-                dc.ColumnName = "Value";
+                dc.ColumnName = "Path";
                 dt_cleaning_threats.Columns.Add(dc);
 
                 dc = new DataColumn();
                 dc.DataType = System.Type.GetType("System.String");
-                dc.ColumnName = "Root";
+                dc.ColumnName = "Type";
                 dt_cleaning_threats.Columns.Add(dc);
 
                 dc = new DataColumn();
                 dc.DataType = System.Type.GetType("System.String");
-                dc.ColumnName = "Key";
+                dc.ColumnName = "id";
                 dt_cleaning_threats.Columns.Add(dc);
 
                 dc = new DataColumn();

@@ -40,7 +40,7 @@ namespace pridelin.controls
 
         int totalerror = 0;
         /// <summary>
-        /// The timer is static and shared by every instance.
+        /// The timer is static; each scan takes a new one, so no earlier scan's handler stays.
         /// </summary>
         public static System.Windows.Threading.DispatcherTimer dt = new System.Windows.Threading.DispatcherTimer();
         private void UserControl_Loaded_1(object sender, RoutedEventArgs e)
@@ -66,6 +66,7 @@ namespace pridelin.controls
                 {
                     fixdate = rk.GetValue("fixdate");
                     fixtype = rk.GetValue("fixtype");
+                    rk.Close();
                 }
             }
             catch
@@ -335,6 +336,8 @@ namespace pridelin.controls
         {
             try
             {
+                dt.Stop();
+                dt = new System.Windows.Threading.DispatcherTimer();
                 dt.Interval = new TimeSpan(0, 0, 1);
                 dt.Tick += new EventHandler(dt_Tick);
                 dt.Start();
@@ -385,7 +388,8 @@ namespace pridelin.controls
                         {
                             // Anything other than "Paid Version" stops at two minutes of elapsed
                             // time. For example, at "00 : 02 : 00" every check is forced to
-                            // Completed and the worker threads are suspended, not aborted.
+                            // Completed and the worker threads are suspended, then ended when the
+                            // loop ends.
                             if (Convert.ToDateTime(txteclapestime.Text).Minute >= 2)
                             {
 
@@ -461,6 +465,9 @@ namespace pridelin.controls
 
 
                     Scan.Scan_process = Scan.scan_running = String.Empty;
+                    // Threads suspended by the trial limit or a user stop are resumed and ended
+                    // here, whatever the scan found.
+                    stopthreads();
 #region "Update TimeElapsed"
 
 // This is recomputed so the stored summary carries the final counts and elapsed time.
@@ -509,8 +516,7 @@ insertlog_value();
                         // afterwards.
                         new popupmsg(pridelin.Properties.Resources.ScanCompleted, "", pridelin.Properties.Resources.Noissuefound, "", "", pridelin.Properties.Resources.ok) { Owner = parentWindow }.ShowDialog();
                         MainWindow.mfobj.grdopa.Visibility = System.Windows.Visibility.Hidden;
-                        // Threads are aborted only when the user did not stop the scan. After a
-                        // user stop, they remain suspended.
+                        // The threads were already ended when the loop ended.
                         if (stopbyuserstats == string.Empty)
                         {
                             try
@@ -1223,8 +1229,8 @@ insertlog_value();
             MainWindow parentWindow = Application.Current.MainWindow as MainWindow;
             new popupmsg(pridelin.Properties.Resources.Alert, pridelin.Properties.Resources.Are_You_stop_scan, "", "", pridelin.Properties.Resources.Yes, pridelin.Properties.Resources.No) { Owner = parentWindow }.ShowDialog();
             // On confirmation, every check is marked Completed and the main status is set to
-            // "stop". loopingprogress then ends on its next tick and logs a user stop. The worker
-            // threads stay suspended.
+            // "stop". loopingprogress then ends on its next tick, logs a user stop and ends the
+            // suspended worker threads.
             if (popupmsg.btnvalue == pridelin.Properties.Resources.ok)
             {
                 MainWindow.mfobj.grdopa.Visibility = System.Windows.Visibility.Hidden;

@@ -192,8 +192,26 @@ namespace pridelin.winForm
             {
 
                 Imgprocess.Visibility = Visibility.Visible;
-                // The progress thread starts before any cleaning job. It resets the status flags,
-                // starts the timer and polls until the jobs report back.
+                // The status flags and the file list are reset here, before any cleaning job
+                // starts, so a fast job's results stand.
+                Scan.Scan_process = Scan.mainScan_process = "running";
+                Scan.reg_process = "running";
+                Scan.mal_process = "running";
+                Scan.cleansystem_process = "running";
+                Scan.privacycleaner_process = "running";
+                Scan.pcoptimizer_process = "running";
+                Scan.browsersecurity_process = "running";
+                try
+                {
+                    // deletedatatable later deletes whatever the jobs put in the file list.
+                    if (classes.cleaning.dt_cleanallfile.Rows.Count > 0)
+                    {
+                        classes.cleaning.dt_cleanallfile.Rows.Clear();
+                    }
+                }
+                catch { }
+                // The progress thread starts before any cleaning job. It starts the timer and
+                // polls until the jobs report back.
                 progress_thmain = new Thread(new ThreadStart(this.loopingprogress));
                 progress_thmain.Start();
 
@@ -243,9 +261,7 @@ namespace pridelin.winForm
                             {
                                 classes.cleaning.dt_cleaning_registry.Rows.Add(drv["Name"].ToString(), drv["Path"].ToString(), drv["Type"].ToString(), drv["id"].ToString());
                             }
-                            // This is a separate if, not an else-if. Rows keyed Service or
-                            // Registry also reach the final else below.
-                            if (drv["key"].ToString() == "Folder")
+                            else if (drv["key"].ToString() == "Folder")
                             {
                                 classes.cleaning.dt_cleaning_folders.Rows.Add(drv["Name"].ToString(), drv["Path"].ToString(), "", drv["id"].ToString());
                             }
@@ -305,7 +321,7 @@ namespace pridelin.winForm
                                 {
                                     classes.cleaning.dt_cleaning_registry.Rows.Add(drv["Name"].ToString(), drv["Path"].ToString(), drv["Type"].ToString(), drv["id"].ToString());
                                 }
-                                if (drv["key"].ToString() == "Folder")
+                                else if (drv["key"].ToString() == "Folder")
                                 {
                                     classes.cleaning.dt_cleaning_folders.Rows.Add(drv["Name"].ToString(), drv["Path"].ToString(), "", drv["id"].ToString());
                                 }
@@ -364,29 +380,12 @@ namespace pridelin.winForm
             Dispatcher.Invoke(new Action(() =>
             {
                 Imgprocess.Visibility = Visibility.Visible;
-                Scan.Scan_process = Scan.mainScan_process = "running";
-                Scan.reg_process = "running";
-                Scan.mal_process = "running";
-                Scan.cleansystem_process = "running";
-                Scan.privacycleaner_process = "running";
-                Scan.pcoptimizer_process = "running";
-                Scan.browsersecurity_process = "running";
 
                 grid_time.Visibility = Visibility.Visible;
                 grid_fixnow.Visibility = Visibility.Hidden;
                 progressBar1.Visibility = Visibility.Visible;
                 timerstart();
                 txttotalvirus.Text = pridelin.Properties.Resources.Please_wait + " " + dtt_temp.Rows.Count.ToString() + " " + pridelin.Properties.Resources.issues_are_fixing;
-                try
-                {
-                    // The file list is emptied at the start of each fix. deletedatatable later
-                    // deletes whatever the jobs put in it.
-                    if (classes.cleaning.dt_cleanallfile.Rows.Count > 0)
-                    {
-                        classes.cleaning.dt_cleanallfile.Rows.Clear();
-                    }
-                }
-                catch { }
             }));
 
             // The bar counts i up to 109 and then wraps to 0, so it cycles roughly every 1.6 s
@@ -394,6 +393,7 @@ namespace pridelin.winForm
             // when the dispatched block sets i to 200. That works because the lambda captures i
             // itself and Dispatcher.Invoke waits for the block, so the new value is seen before
             // the wrap check.
+            bool regcleaned = false;
             for (int i = 0; i < 110;)
             {
                 Thread.Sleep(15);
@@ -460,8 +460,11 @@ namespace pridelin.winForm
 
                     else if (fixtype == "Multi")
                     {
-                        if (Scan.reg_process == "Completed")
+                        // The clean command and the temp folder delete run once, when the
+                        // registry job first reports Completed.
+                        if (Scan.reg_process == "Completed" && !regcleaned)
                         {
+                            regcleaned = true;
                             Dispatcher.Invoke(new Action(() =>
                             {
                                 btncleanreg.Command.Execute(null);
@@ -686,7 +689,9 @@ namespace pridelin.winForm
         {
             try
             {
-                // dt is static, so every instance of this window shares the same timer.
+                // dt is static; each fix takes a new timer, so no earlier window's handler stays.
+                dt.Stop();
+                dt = new DispatcherTimer();
                 dt.Interval = new TimeSpan(0, 0, 1);
                 dt.Tick += new EventHandler(dt_Tick);
                 dt.Start();
