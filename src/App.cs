@@ -82,6 +82,7 @@ namespace pridelin
                                 if (RK_open != null)
                                 {
                                     RK_open.SetValue("screenstatus", "");
+                                    RK_open.Close();
                                 }
                             }
                             catch { }
@@ -103,6 +104,10 @@ namespace pridelin
             }
             catch (Exception ex)
             {
+                // With no window the program would linger unseen, so the error is shown and the
+                // program ends.
+                MessageBox.Show(ex.Message, pridelin.Properties.Resources.Error);
+                Shutdown(1);
             }
             // Runs even if creating MainWindow threw.
             MemoryManagement.FlushMemory();

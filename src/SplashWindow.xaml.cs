@@ -155,6 +155,7 @@ namespace pridelin
                             // never reset.
                             rkregistry2.SetValue("demoscan", "0");
                         }
+                        rkregistry2.Close();
                     }
                 }));
             }
@@ -175,7 +176,7 @@ namespace pridelin
                 this.Dispatcher.Invoke(new Action(() =>
                 {
                     ProgressBar1.Value = i;
-                    txtprogress.Text = ((i * 1.19).ToString("##") + "%");
+                    txtprogress.Text = (Math.Min(i * 1.19, 100).ToString("##") + "%");
                 }));
             }
             this.Dispatcher.Invoke(new Action(() =>

@@ -177,7 +177,7 @@ namespace pridelin.classes
 
                 // The entry is written only when the key is missing. Once it exists, later
                 // startups leave its command and icon untouched.
-                RegistryKey checkexists = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(@"Folder\shell\PC Smart Cleanup");
+                RegistryKey checkexists = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(basekey);
                 if (checkexists == null)
                 {
                     // Program Files (x86) is preferred when present; otherwise Program Files is
@@ -190,8 +190,9 @@ namespace pridelin.classes
                         key.SetValue("Icon", Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + "\\PC Smart Cleanup\\favicon.ico");
 
                         RegistryKey key1 = Registry.ClassesRoot.CreateSubKey(subKey);
-                        // Explorer substitutes %1 with the folder that was right-clicked.
-                        key1.SetValue("", Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + "\\PC Smart Cleanup\\pridelin.exe %1");
+                        // Explorer substitutes %1 with the folder that was right-clicked. The program
+                        // and the folder are quoted, so a path with spaces stays one argument.
+                        key1.SetValue("", "\"" + Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + "\\PC Smart Cleanup\\pridelin.exe\" \"%1\"");
 
                     }
                     else if (System.IO.Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles)))
@@ -202,7 +203,7 @@ namespace pridelin.classes
                         key.SetValue("Icon", Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\PC Smart Cleanup\\favicon.ico");
 
                         RegistryKey key1 = Registry.ClassesRoot.CreateSubKey(subKey);
-                        key1.SetValue("", Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\PC Smart Cleanup\\pridelin.exe %1");
+                        key1.SetValue("", "\"" + Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\PC Smart Cleanup\\pridelin.exe\" \"%1\"");
 
                     }
                 }

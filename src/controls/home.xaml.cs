@@ -195,8 +195,8 @@ namespace pridelin.controls
                     this.txtstatusmain.Text = pridelin.Properties.Resources.poor;
                     this.txtstatusmain.Foreground = System.Windows.Media.Brushes.Red;
 
-                    this.srcnew = new BitmapImage(new Uri("/BlackBlue/good-strip.png", UriKind.Relative));
-                    this.srcnew_meter = new BitmapImage(new Uri("/BlackBlue/good-meter.png", UriKind.Relative));
+                    this.srcnew = new BitmapImage(new Uri("/BlackBlue/fair-strip.png", UriKind.Relative));
+                    this.srcnew_meter = new BitmapImage(new Uri("/BlackBlue/fair-meter.png", UriKind.Relative));
 
                     this.txttitle.Text = num + " " + pridelin.Properties.Resources.issues_found_PC;
                     this.statusmain.Text = pridelin.Properties.Resources.Moderate;
@@ -234,8 +234,8 @@ namespace pridelin.controls
                     this.txtstatusmain.Text = pridelin.Properties.Resources.poor;
                     this.txtstatusmain.Foreground = System.Windows.Media.Brushes.Red;
 
-                    this.srcnew = new BitmapImage(new Uri("/BlackBlue/fair-strip.png", UriKind.Relative));
-                    this.srcnew_meter = new BitmapImage(new Uri("/BlackBlue/fair-meter.png", UriKind.Relative));
+                    this.srcnew = new BitmapImage(new Uri("/BlackBlue/good-strip.png", UriKind.Relative));
+                    this.srcnew_meter = new BitmapImage(new Uri("/BlackBlue/good-meter.png", UriKind.Relative));
 
                     // Any other value of fixedstatushome leaves the title text unchanged.
                     if (classes.scanning.fixedstatushome == "scan")

@@ -100,6 +100,8 @@ namespace pridelin.controls
                     fromdt = Convert.ToDateTime(fromdate.Text).ToString("yyyy-MM-dd");
                     todt = Convert.ToDateTime(todate.Text).ToString("yyyy-MM-dd");
                 }
+                // Export stays hidden unless a branch below lists rows.
+                btn_borderexport.Visibility = Visibility.Hidden;
                 if (this.ddLogtype.Text.ToString() == Properties.Resources.ScanLogs)
                 {
                     // SUBSTR keeps all but the last four characters of the upper-cased Type. A
@@ -177,7 +179,7 @@ namespace pridelin.controls
 
                 // This inner grid becomes visible after any search that does not throw. The outer
                 // btn_borderexport, set per branch from the row count, decides whether Export can
-                // actually be seen. If no branch matched, the border keeps its previous state.
+                // actually be seen. If no branch matched, the border stays hidden.
                 btn_exportxc.Visibility = Visibility.Visible;
             }
             catch
@@ -199,10 +201,19 @@ namespace pridelin.controls
             if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 string filepath = dialog.FileName;
-                // This writes dataquery from the last search, not the view. Sorting or filtering
-                // in the ListView would not reach the file.
-                logDetails.WriteDataToFile(this.dataquery, filepath);
                 MainWindow mw = Application.Current.MainWindow as MainWindow;
+                // This writes dataquery from the last search, not the view. Sorting or filtering
+                // in the ListView would not reach the file. A file that can't be written is
+                // reported.
+                try
+                {
+                    logDetails.WriteDataToFile(this.dataquery, filepath);
+                }
+                catch (Exception)
+                {
+                    new popupmsg(Properties.Resources.Error, "", Properties.Resources.SomeerroroccuredPleasetryagain, "", "", Properties.Resources.ok) { Owner = mw }.ShowDialog();
+                    return;
+                }
                 new popupmsg(Properties.Resources.Successful, "", Properties.Resources.Reporthasbeenexport, "", "", Properties.Resources.ok) { Owner = mw }.ShowDialog();
             }
         }

@@ -16,8 +16,7 @@ namespace pridelin.winForm
         #region Declarations ************************************************
 
         /// <summary>
-        /// Static, so one timer is shared by every popupmsg instance. Each timerstart call attaches
-        /// another dt_Tick handler to it.
+        /// Static; each timerstart call replaces it with a new timer for the popup that starts it.
         /// </summary>
         public static DispatcherTimer dt = new DispatcherTimer();
         /// <summary>
@@ -56,6 +55,8 @@ namespace pridelin.winForm
             try
             {
                 st_time = DateTime.Now;
+                dt.Stop();
+                dt = new DispatcherTimer();
                 dt.Interval = new TimeSpan(0, 0, 1);
                 dt.Tick += new EventHandler(dt_Tick);
                 dt.Start();
