@@ -227,30 +227,31 @@ namespace pridelin.controls
         public static void WriteDataToFile(DataTable submittedDataTable, string submittedFilePath)
         {
             int count = 0;
-            StreamWriter writer = null;
-            writer = new StreamWriter(submittedFilePath, false);
-            // Every column but the last gets a trailing tab. The last one is written after the
-            // loop using the final value of count.
-            for (count = 0; count < (submittedDataTable.Columns.Count - 1); count++)
+            using (StreamWriter writer = new StreamWriter(submittedFilePath, false))
             {
-                writer.Write(submittedDataTable.Columns[count].ColumnName + "\t");
-            }
-            writer.Write(submittedDataTable.Columns[count].ColumnName);
-            writer.WriteLine();
-            // NULL values arrive as DBNull, whose ToString is empty, so they export as empty
-            // cells.
-            foreach (DataRow row in submittedDataTable.Rows)
-            {
-                object[] objArray = row.ItemArray;
-                // count is reused here. When the loop ends it points at the last item of the row.
-                for (count = 0; count < (objArray.Length - 1); count++)
+                // Every column but the last gets a trailing tab. The last one is written after the
+                // loop using the final value of count.
+                for (count = 0; count < (submittedDataTable.Columns.Count - 1); count++)
                 {
-                    writer.Write(objArray[count].ToString() + "\t");
+                    writer.Write(submittedDataTable.Columns[count].ColumnName + "\t");
                 }
-                writer.Write(objArray[count].ToString());
+                writer.Write(submittedDataTable.Columns[count].ColumnName);
                 writer.WriteLine();
+                // NULL values arrive as DBNull, whose ToString is empty, so they export as empty
+                // cells.
+                foreach (DataRow row in submittedDataTable.Rows)
+                {
+                    object[] objArray = row.ItemArray;
+                    // count is reused here. When the loop ends it points at the last item of the
+                    // row.
+                    for (count = 0; count < (objArray.Length - 1); count++)
+                    {
+                        writer.Write(objArray[count].ToString() + "\t");
+                    }
+                    writer.Write(objArray[count].ToString());
+                    writer.WriteLine();
+                }
             }
-            writer.Close();
         }
 
         private void sclog_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
