@@ -756,9 +756,10 @@ namespace pridelin.classes
           
             try
             {
-                // Every value under these startup keys is removed, not only flagged ones. Each
-                // value is first set to an empty string, so if DeleteValue then fails the entry no
-                // longer names a program to start.
+                // Values under these startup keys named after a flagged service or task are
+                // removed, as its registry keys and task cache entries are. Each value is first
+                // set to an empty string, so if DeleteValue then fails the entry no longer names
+                // a program to start.
                 string[] Items = new string[] { @"Software\\Microsoft\\Windows\\CurrentVersion\\Run", @"Software\\Microsoft\\Windows\\CurrentVersion\\RunServices" };
                 foreach (string xregkeyname in Items)
                 {
@@ -770,6 +771,10 @@ namespace pridelin.classes
                         foreach (var xsubkey in key_val_names)
                         {
                             string subkey = xsubkey;
+                            if (dt_cleaning_services.Select("name='" + EscapeQuotes(subkey) + "'").Length == 0 && dt_cleaning_Scheduletask.Select("name='" + EscapeQuotes(subkey) + "'").Length == 0)
+                            {
+                                continue;
+                            }
                             try
                             {
                                 YtmThumbnails.SetValue(subkey, "");
@@ -796,6 +801,10 @@ namespace pridelin.classes
                         foreach (var xsubkey in key_val_names)
                         {
                             string subkey = xsubkey;
+                            if (dt_cleaning_services.Select("name='" + EscapeQuotes(subkey) + "'").Length == 0 && dt_cleaning_Scheduletask.Select("name='" + EscapeQuotes(subkey) + "'").Length == 0)
+                            {
+                                continue;
+                            }
                             try
                             {
                                 YtmThumbnails.SetValue(subkey, "");
