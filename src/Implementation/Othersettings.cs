@@ -482,7 +482,14 @@ namespace pridelin.Implementation
                     // gives ".../lists/a.txt".
                     string urltxt = dataSet.Tables[0].Rows[i]["url"].ToString() + dataSet.Tables[0].Rows[i]["filenm"].ToString() + ".txt";
 
-                    ReadJSON(urltxt, dataSet.Tables[0].Rows[i]["filenm"].ToString());
+                    // A file that fails to download keeps status 0 in down_file; the rest go on.
+                    try
+                    {
+                        ReadJSON(urltxt, dataSet.Tables[0].Rows[i]["filenm"].ToString());
+                    }
+                    catch
+                    {
+                    }
                 }
             }
             downloadcomplate_process = "ok";
