@@ -829,8 +829,9 @@ namespace pridelin.classes
         /// <summary>
         /// Searches installed products through WMI for one whose Name equals ProgramName exactly,
         /// and invokes Uninstall on the first match. Returns true when Uninstall answers 0, false
-        /// when it fails, no product matches or the query fails. An error on one product is ignored and the search moves on. Win32_Product
-        /// enumeration reads every installed product, so this call can take a long time.
+        /// when it fails, no product matches or the query fails. An error on one product is
+        /// ignored and the search moves on. Win32_Product enumeration reads every installed
+        /// product, so this call can take a long time.
         /// </summary>
         public static bool UninstallProgram(string ProgramName)
         {
