@@ -516,7 +516,8 @@ insertlog_value();
                         // afterwards.
                         new popupmsg(pridelin.Properties.Resources.ScanCompleted, "", pridelin.Properties.Resources.Noissuefound, "", "", pridelin.Properties.Resources.ok) { Owner = parentWindow }.ShowDialog();
                         MainWindow.mfobj.grdopa.Visibility = System.Windows.Visibility.Hidden;
-                        // The threads were already ended when the loop ended.
+                        // The threads were already ended when the loop ended, so this call
+                        // finds them done.
                         if (stopbyuserstats == string.Empty)
                         {
                             try
