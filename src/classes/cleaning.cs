@@ -341,7 +341,7 @@ namespace pridelin.classes
         /// Works in three stages: stop and delete flagged services, remove their registry keys,
         /// then remove scheduled tasks and startup entries. Each services row is matched twice,
         /// first against ServiceName and then against DisplayName. Each time an exact match is
-        /// tried before a substring match, and the first service found is used.
+        /// tried before a match that ignores case, and the first service found is used.
         /// </summary>
         public static void Servives_and_process_kill()
         {
@@ -410,9 +410,9 @@ namespace pridelin.classes
                     }
                     else
                     {
-                        // Fallback: the first service whose ServiceName contains the row's name as
-                        // a substring; that service's own name is deleted.
-                        ServiceController sc1 = ServiceController.GetServices().FirstOrDefault(s => s.ServiceName.Contains(dttarr["name"].ToString()));
+                        // Fallback: the service whose ServiceName equals the row's name in another
+                        // case, as the scan matched it; that service's own name is deleted.
+                        ServiceController sc1 = ServiceController.GetServices().FirstOrDefault(s => string.Equals(s.ServiceName, dttarr["name"].ToString(), StringComparison.OrdinalIgnoreCase));
                         if (sc1 != null)
                         {
                             if (sc1.Status.Equals(ServiceControllerStatus.Stopped) | sc1.Status.Equals(ServiceControllerStatus.StopPending))
@@ -517,7 +517,7 @@ namespace pridelin.classes
                     }
                     else
                     {
-                        ServiceController sc1 = ServiceController.GetServices().FirstOrDefault(s => s.DisplayName.Contains(dttarr["name"].ToString()));
+                        ServiceController sc1 = ServiceController.GetServices().FirstOrDefault(s => string.Equals(s.DisplayName, dttarr["name"].ToString(), StringComparison.OrdinalIgnoreCase));
                         if (sc1 != null)
                         {
                             if (sc1.Status.Equals(ServiceControllerStatus.Stopped) | sc1.Status.Equals(ServiceControllerStatus.StopPending))
