@@ -252,14 +252,14 @@ namespace pridelin.classes
                                 // The whole file is read before the writer opens it. StreamWriter
                                 // with append false truncates the file on open, so swapping these
                                 // two steps would lose the content.
-                                string xReadXMLLicenseStatus = File.ReadAllText(profilepath + "\\AppData\\Local\\Google\\Chrome\\User Data\\Default\\" + "\\Web Data");
+                                string webdata = File.ReadAllText(profilepath + "\\AppData\\Local\\Google\\Chrome\\User Data\\Default\\" + "\\Web Data");
 
                                 StreamWriter objWriter = new StreamWriter(profilepath + "\\AppData\\Local\\Google\\Chrome\\User Data\\Default\\" + "\\Web Data", false);
                                 // Every occurrence of Name is replaced by a single space. The file
                                 // is then rewritten as text, with WriteLine adding a trailing line
                                 // break.
-                                string text1 = xReadXMLLicenseStatus.Replace(dtt["Name"].ToString(), " ");
-                                objWriter.WriteLine(text1);
+                                string cleaned = webdata.Replace(dtt["Name"].ToString(), " ");
+                                objWriter.WriteLine(cleaned);
                                 objWriter.Close();
                             }
                             catch
@@ -362,18 +362,18 @@ namespace pridelin.classes
                             // Only the last path segment of the name is passed, with shell
                             // metacharacters stripped. The trailing & Exit ends the cmd session
                             // after sc delete runs.
-                            string chk = "sc delete " + CmdSafe(Path.GetFileName(dttarr["name"].ToString())) + " & Exit";
-                            ProcessStartInfo YtmThumbnails = new ProcessStartInfo("cmd.exe");
-                            YtmThumbnails.WindowStyle = ProcessWindowStyle.Hidden;
-                            YtmThumbnails.CreateNoWindow = true;
-                            YtmThumbnails.Arguments = "runas /env /user:Administrator /K \"" + chk + "\"";
-                            YtmThumbnails.UseShellExecute = true;
+                            string command = "sc delete " + CmdSafe(Path.GetFileName(dttarr["name"].ToString())) + " & Exit";
+                            ProcessStartInfo startinfo = new ProcessStartInfo("cmd.exe");
+                            startinfo.WindowStyle = ProcessWindowStyle.Hidden;
+                            startinfo.CreateNoWindow = true;
+                            startinfo.Arguments = "runas /env /user:Administrator /K \"" + command + "\"";
+                            startinfo.UseShellExecute = true;
                             try
                             {
                                 // Process.Start returns as soon as cmd.exe starts, and the outcome
                                 // of sc delete is not awaited. The log rows below are written
                                 // whether or not the service is actually removed.
-                                Process.Start(YtmThumbnails);
+                                Process.Start(startinfo);
                                 int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                 Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
                                 int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + string.Empty + "','" + Scan.Date_scan + "','Malware(Service)')");
@@ -389,15 +389,15 @@ namespace pridelin.classes
 
                           
                                 try { sc.Stop(); } catch { }
-                                string chk = "sc delete " + CmdSafe(Path.GetFileName(dttarr["name"].ToString())) + " & Exit";
-                                ProcessStartInfo YtmThumbnails = new ProcessStartInfo("cmd.exe");
-                                YtmThumbnails.WindowStyle = ProcessWindowStyle.Hidden;
-                                YtmThumbnails.CreateNoWindow = true;
-                                YtmThumbnails.Arguments = "runas /env /user:Administrator /K \"" + chk + "\"";
-                                YtmThumbnails.UseShellExecute = true;
+                                string command = "sc delete " + CmdSafe(Path.GetFileName(dttarr["name"].ToString())) + " & Exit";
+                                ProcessStartInfo startinfo = new ProcessStartInfo("cmd.exe");
+                                startinfo.WindowStyle = ProcessWindowStyle.Hidden;
+                                startinfo.CreateNoWindow = true;
+                                startinfo.Arguments = "runas /env /user:Administrator /K \"" + command + "\"";
+                                startinfo.UseShellExecute = true;
                                 try
                                 {
-                                    Process.Start(YtmThumbnails);
+                                    Process.Start(startinfo);
                                     int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                     Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
                                     int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + string.Empty + "','" + Scan.Date_scan + "','Malware(Service)')");
@@ -417,15 +417,15 @@ namespace pridelin.classes
                         {
                             if (sc1.Status.Equals(ServiceControllerStatus.Stopped) | sc1.Status.Equals(ServiceControllerStatus.StopPending))
                             {
-                                string chk = "sc delete " + CmdSafe(sc1.ServiceName) + " & Exit";
-                                ProcessStartInfo YtmThumbnails = new ProcessStartInfo("cmd.exe");
-                                YtmThumbnails.WindowStyle = ProcessWindowStyle.Hidden;
-                                YtmThumbnails.CreateNoWindow = true;
-                                YtmThumbnails.Arguments = "runas /env /user:Administrator /K \"" + chk + "\"";
-                                YtmThumbnails.UseShellExecute = true;
+                                string command = "sc delete " + CmdSafe(sc1.ServiceName) + " & Exit";
+                                ProcessStartInfo startinfo = new ProcessStartInfo("cmd.exe");
+                                startinfo.WindowStyle = ProcessWindowStyle.Hidden;
+                                startinfo.CreateNoWindow = true;
+                                startinfo.Arguments = "runas /env /user:Administrator /K \"" + command + "\"";
+                                startinfo.UseShellExecute = true;
                                 try
                                 {
-                                    Process.Start(YtmThumbnails);
+                                    Process.Start(startinfo);
                                     int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                     Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
                                     int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + string.Empty + "','" + Scan.Date_scan + "','Malware(Service)')");
@@ -440,15 +440,15 @@ namespace pridelin.classes
 
                               
                                     try { sc1.Stop(); } catch { }
-                                    string chk = "sc delete " + CmdSafe(sc1.ServiceName) + " & Exit";
-                                    ProcessStartInfo YtmThumbnails = new ProcessStartInfo("cmd.exe");
-                                    YtmThumbnails.WindowStyle = ProcessWindowStyle.Hidden;
-                                    YtmThumbnails.CreateNoWindow = true;
-                                    YtmThumbnails.Arguments = "runas /env /user:Administrator /K \"" + chk + "\"";
-                                    YtmThumbnails.UseShellExecute = true;
+                                    string command = "sc delete " + CmdSafe(sc1.ServiceName) + " & Exit";
+                                    ProcessStartInfo startinfo = new ProcessStartInfo("cmd.exe");
+                                    startinfo.WindowStyle = ProcessWindowStyle.Hidden;
+                                    startinfo.CreateNoWindow = true;
+                                    startinfo.Arguments = "runas /env /user:Administrator /K \"" + command + "\"";
+                                    startinfo.UseShellExecute = true;
                                     try
                                     {
-                                        Process.Start(YtmThumbnails);
+                                        Process.Start(startinfo);
                                         int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                         Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
                                         int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + string.Empty + "','" + Scan.Date_scan + "','Malware(Service)')");
@@ -472,15 +472,15 @@ namespace pridelin.classes
                     {
                         if (sc.Status.Equals(ServiceControllerStatus.Stopped) | sc.Status.Equals(ServiceControllerStatus.StopPending))
                         {
-                            string chk = "sc delete " + CmdSafe(sc.ServiceName) + " & Exit";
-                            ProcessStartInfo YtmThumbnails = new ProcessStartInfo("cmd.exe");
-                            YtmThumbnails.WindowStyle = ProcessWindowStyle.Hidden;
-                            YtmThumbnails.CreateNoWindow = true;
-                            YtmThumbnails.Arguments = "runas /env /user:Administrator /K \"" + chk + "\"";
-                            YtmThumbnails.UseShellExecute = true;
+                            string command = "sc delete " + CmdSafe(sc.ServiceName) + " & Exit";
+                            ProcessStartInfo startinfo = new ProcessStartInfo("cmd.exe");
+                            startinfo.WindowStyle = ProcessWindowStyle.Hidden;
+                            startinfo.CreateNoWindow = true;
+                            startinfo.Arguments = "runas /env /user:Administrator /K \"" + command + "\"";
+                            startinfo.UseShellExecute = true;
                             try
                             {
-                                Process.Start(YtmThumbnails);
+                                Process.Start(startinfo);
                                 int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                 Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
                                 int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + string.Empty + "','" + Scan.Date_scan + "','Malware(Service)')");
@@ -496,15 +496,15 @@ namespace pridelin.classes
 
                           
                                 try { sc.Stop(); } catch { }
-                                string chk = "sc delete " + CmdSafe(sc.ServiceName) + " & Exit";
-                                ProcessStartInfo YtmThumbnails = new ProcessStartInfo("cmd.exe");
-                                YtmThumbnails.WindowStyle = ProcessWindowStyle.Hidden;
-                                YtmThumbnails.CreateNoWindow = true;
-                                YtmThumbnails.Arguments = "runas /env /user:Administrator /K \"" + chk + "\"";
-                                YtmThumbnails.UseShellExecute = true;
+                                string command = "sc delete " + CmdSafe(sc.ServiceName) + " & Exit";
+                                ProcessStartInfo startinfo = new ProcessStartInfo("cmd.exe");
+                                startinfo.WindowStyle = ProcessWindowStyle.Hidden;
+                                startinfo.CreateNoWindow = true;
+                                startinfo.Arguments = "runas /env /user:Administrator /K \"" + command + "\"";
+                                startinfo.UseShellExecute = true;
                                 try
                                 {
-                                    Process.Start(YtmThumbnails);
+                                    Process.Start(startinfo);
                                     int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                     Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
                                     int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + string.Empty + "','" + Scan.Date_scan + "','Malware(Service)')");
@@ -522,15 +522,15 @@ namespace pridelin.classes
                         {
                             if (sc1.Status.Equals(ServiceControllerStatus.Stopped) | sc1.Status.Equals(ServiceControllerStatus.StopPending))
                             {
-                                string chk = "sc delete " + CmdSafe(sc1.ServiceName) + " & Exit";
-                                ProcessStartInfo YtmThumbnails = new ProcessStartInfo("cmd.exe");
-                                YtmThumbnails.WindowStyle = ProcessWindowStyle.Hidden;
-                                YtmThumbnails.CreateNoWindow = true;
-                                YtmThumbnails.Arguments = "runas /env /user:Administrator /K \"" + chk + "\"";
-                                YtmThumbnails.UseShellExecute = true;
+                                string command = "sc delete " + CmdSafe(sc1.ServiceName) + " & Exit";
+                                ProcessStartInfo startinfo = new ProcessStartInfo("cmd.exe");
+                                startinfo.WindowStyle = ProcessWindowStyle.Hidden;
+                                startinfo.CreateNoWindow = true;
+                                startinfo.Arguments = "runas /env /user:Administrator /K \"" + command + "\"";
+                                startinfo.UseShellExecute = true;
                                 try
                                 {
-                                    Process.Start(YtmThumbnails);
+                                    Process.Start(startinfo);
                                     int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                     Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
                                     int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + string.Empty + "','" + Scan.Date_scan + "','Malware(Service)')");
@@ -545,15 +545,15 @@ namespace pridelin.classes
 
                           
                                     try { sc1.Stop(); } catch { }
-                                    string chk = "sc delete " + CmdSafe(sc1.ServiceName) + " & Exit";
-                                    ProcessStartInfo YtmThumbnails = new ProcessStartInfo("cmd.exe");
-                                    YtmThumbnails.WindowStyle = ProcessWindowStyle.Hidden;
-                                    YtmThumbnails.CreateNoWindow = true;
-                                    YtmThumbnails.Arguments = "runas /env /user:Administrator /K \"" + chk + "\"";
-                                    YtmThumbnails.UseShellExecute = true;
+                                    string command = "sc delete " + CmdSafe(sc1.ServiceName) + " & Exit";
+                                    ProcessStartInfo startinfo = new ProcessStartInfo("cmd.exe");
+                                    startinfo.WindowStyle = ProcessWindowStyle.Hidden;
+                                    startinfo.CreateNoWindow = true;
+                                    startinfo.Arguments = "runas /env /user:Administrator /K \"" + command + "\"";
+                                    startinfo.UseShellExecute = true;
                                     try
                                     {
-                                        Process.Start(YtmThumbnails);
+                                        Process.Start(startinfo);
                                         int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                         Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
                                         int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + string.Empty + "','" + Scan.Date_scan + "','Malware(Service)')");
@@ -573,22 +573,21 @@ namespace pridelin.classes
             {
                 // Opened writable. OpenSubKey returns null when the key does not exist, and the
                 // null check then skips this stage.
-                RegistryKey YtmThumbnails = Registry.LocalMachine.OpenSubKey(@"System\CurrentControlSet\services", true);
-                if (YtmThumbnails != null)
+                RegistryKey regkey = Registry.LocalMachine.OpenSubKey(@"System\CurrentControlSet\services", true);
+                if (regkey != null)
                 {
-                    string[] key_val_names = YtmThumbnails.GetSubKeyNames();
+                    string[] key_val_names = regkey.GetSubKeyNames();
                     foreach (string subkey in key_val_names)
                     {
-                        string path_name = subkey;
                         // Only subkeys whose name equals a row's name exactly are removed. The
                         // filter uses DataTable expression quoting, hence EscapeQuotes.
-                        DataRow dttarr = dt_cleaning_services.Select("name='" + EscapeQuotes(path_name) + "'").FirstOrDefault();
+                        DataRow dttarr = dt_cleaning_services.Select("name='" + EscapeQuotes(subkey) + "'").FirstOrDefault();
                         if (dttarr != null)
                         {
                             try
                             {
                                 Thread.Sleep(1);
-                                YtmThumbnails.DeleteSubKeyTree(dttarr["name"].ToString(), true);
+                                regkey.DeleteSubKeyTree(dttarr["name"].ToString(), true);
 
                             }
                             catch
@@ -605,14 +604,14 @@ namespace pridelin.classes
                             Thread.Sleep(1);
                             try
                             {
-                                YtmThumbnails.DeleteSubKeyTree(dttarr["name"].ToString() + "Svc", true);
+                                regkey.DeleteSubKeyTree(dttarr["name"].ToString() + "Svc", true);
                             }
                             catch
                             {
                             }
                             try
                             {
-                                YtmThumbnails.DeleteSubKeyTree(dttarr["name"].ToString()  + "svc", true);
+                                regkey.DeleteSubKeyTree(dttarr["name"].ToString()  + "svc", true);
                             }
                             catch
                             {
@@ -641,18 +640,17 @@ namespace pridelin.classes
             }
             foreach (string filename in fileEntries)
             {
-                string path_name = filename;
-                foreach (DataRow dttarr in dt_cleaning_Scheduletask.Select("name='" + EscapeQuotes(Path.GetFileName(path_name)) + "'"))
+                foreach (DataRow dttarr in dt_cleaning_Scheduletask.Select("name='" + EscapeQuotes(Path.GetFileName(filename)) + "'"))
                 {
                     try
                     {
                         // schtasks removes the task through the scheduler. The file is then also
                         // deleted directly, whether or not schtasks has finished.
                         // schtasks is run directly, the task name quoted as one argument.
-                        ProcessStartInfo YtmThumbnails = new ProcessStartInfo("schtasks.exe");
-                        YtmThumbnails.Arguments = "/delete /tn \"" + CmdSafe(Path.GetFileName(path_name)) + "\" /f";
-                        YtmThumbnails.UseShellExecute = true;
-                        Process.Start(YtmThumbnails);
+                        ProcessStartInfo startinfo = new ProcessStartInfo("schtasks.exe");
+                        startinfo.Arguments = "/delete /tn \"" + CmdSafe(Path.GetFileName(filename)) + "\" /f";
+                        startinfo.UseShellExecute = true;
+                        Process.Start(startinfo);
                         int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                         Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
                         int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + string.Empty + "','" + Scan.Date_scan + "','Malware(ScheduleTask)')");
@@ -662,7 +660,7 @@ namespace pridelin.classes
                     }
                     try
                     {
-                        File.Delete(path_name);
+                        File.Delete(filename);
                     }
                     catch
                     {
@@ -672,23 +670,22 @@ namespace pridelin.classes
             }
             // Task files in this folder are only deleted; they get no schtasks call and no log
             // row.
-            string[] fileEntries1 = new string[0];
+            string[] legacyfileEntries = new string[0];
             try
             {
-                fileEntries1 = Directory.GetFiles("C:\\Windows\\Tasks\\");
+                legacyfileEntries = Directory.GetFiles("C:\\Windows\\Tasks\\");
             }
             catch
             {
             }
-            foreach (string filename in fileEntries1)
+            foreach (string filename in legacyfileEntries)
             {
-                string path_name = filename;
-                foreach (DataRow dttarr in dt_cleaning_Scheduletask.Select("name='" + EscapeQuotes(Path.GetFileName(path_name)) + "'"))
+                foreach (DataRow dttarr in dt_cleaning_Scheduletask.Select("name='" + EscapeQuotes(Path.GetFileName(filename)) + "'"))
                 {
                     try
                     {
                         Thread.Sleep(1);
-                        File.Delete(path_name);
+                        File.Delete(filename);
                     }
                     catch
                     {
@@ -700,20 +697,19 @@ namespace pridelin.classes
             {
                 // Task cache entries under Tasks here, and under Tree below, are removed for rows
                 // whose name matches a subkey name exactly.
-                RegistryKey YtmThumbnails = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Windows NT\CurrentVersion\Schedule\Taskcache\Tasks", true);
-                if (YtmThumbnails != null)
+                RegistryKey regkey = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Windows NT\CurrentVersion\Schedule\Taskcache\Tasks", true);
+                if (regkey != null)
                 {
-                    string[] key_val_names = YtmThumbnails.GetSubKeyNames();
+                    string[] key_val_names = regkey.GetSubKeyNames();
                     foreach (string subkey in key_val_names)
                     {
-                        string path_name = subkey;
-                        DataRow dttarr = dt_cleaning_Scheduletask.Select("name='" + EscapeQuotes(path_name) + "'").FirstOrDefault();
+                        DataRow dttarr = dt_cleaning_Scheduletask.Select("name='" + EscapeQuotes(subkey) + "'").FirstOrDefault();
                         if (dttarr != null)
                         {
                             try
                             {
                                 Thread.Sleep(1);
-                                YtmThumbnails.DeleteSubKeyTree(dttarr["name"].ToString(), true);
+                                regkey.DeleteSubKeyTree(dttarr["name"].ToString(), true);
                             }
                             catch
                             {
@@ -727,20 +723,19 @@ namespace pridelin.classes
             }
             try
             {
-                RegistryKey YtmThumbnails = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Windows NT\CurrentVersion\Schedule\Taskcache\Tree", true);
-                if (YtmThumbnails != null)
+                RegistryKey regkey = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Windows NT\CurrentVersion\Schedule\Taskcache\Tree", true);
+                if (regkey != null)
                 {
-                    string[] key_val_names = YtmThumbnails.GetSubKeyNames();
+                    string[] key_val_names = regkey.GetSubKeyNames();
                     foreach (string subkey in key_val_names)
                     {
-                        string path_name = subkey;
-                        DataRow dttarr = dt_cleaning_Scheduletask.Select("name='" + EscapeQuotes(path_name) + "'").FirstOrDefault();
+                        DataRow dttarr = dt_cleaning_Scheduletask.Select("name='" + EscapeQuotes(subkey) + "'").FirstOrDefault();
                         if (dttarr != null)
                         {
                             try
                             {
                                 Thread.Sleep(1);
-                                YtmThumbnails.DeleteSubKeyTree(dttarr["name"].ToString(), true);
+                                regkey.DeleteSubKeyTree(dttarr["name"].ToString(), true);
                             }
                             catch
                             {
@@ -760,25 +755,23 @@ namespace pridelin.classes
                 // removed, as its registry keys and task cache entries are. Each value is first
                 // set to an empty string, so if DeleteValue then fails the entry no longer names
                 // a program to start.
-                string[] Items = new string[] { @"Software\\Microsoft\\Windows\\CurrentVersion\\Run", @"Software\\Microsoft\\Windows\\CurrentVersion\\RunServices" };
-                foreach (string xregkeyname in Items)
+                string[] machinerunkeys = new string[] { @"Software\\Microsoft\\Windows\\CurrentVersion\\Run", @"Software\\Microsoft\\Windows\\CurrentVersion\\RunServices" };
+                foreach (string regkeyname in machinerunkeys)
                 {
-                    string regkeyname = xregkeyname;
-                    RegistryKey YtmThumbnails = Registry.LocalMachine.OpenSubKey(regkeyname, true);
-                    if (YtmThumbnails != null)
+                    RegistryKey regkey = Registry.LocalMachine.OpenSubKey(regkeyname, true);
+                    if (regkey != null)
                     {
-                        string[] key_val_names = YtmThumbnails.GetValueNames();
-                        foreach (var xsubkey in key_val_names)
+                        string[] key_val_names = regkey.GetValueNames();
+                        foreach (string subkey in key_val_names)
                         {
-                            string subkey = xsubkey;
                             if (dt_cleaning_services.Select("name='" + EscapeQuotes(subkey) + "'").Length == 0 && dt_cleaning_Scheduletask.Select("name='" + EscapeQuotes(subkey) + "'").Length == 0)
                             {
                                 continue;
                             }
                             try
                             {
-                                YtmThumbnails.SetValue(subkey, "");
-                                YtmThumbnails.DeleteValue(subkey, true);
+                                regkey.SetValue(subkey, "");
+                                regkey.DeleteValue(subkey, true);
                             }
                             catch
                             {
@@ -790,25 +783,23 @@ namespace pridelin.classes
                 }
 
                 // The same treatment for the current user's Run and RunOnce keys.
-                string[] Items1 = new string[] { @"Software\\Microsoft\\Windows\\CurrentVersion\\Run", @"Software\\Microsoft\\Windows\\CurrentVersion\\RunOnce" };
-                foreach (string xregkeyname in Items1)
+                string[] userrunkeys = new string[] { @"Software\\Microsoft\\Windows\\CurrentVersion\\Run", @"Software\\Microsoft\\Windows\\CurrentVersion\\RunOnce" };
+                foreach (string regkeyname in userrunkeys)
                 {
-                    string regkeyname = xregkeyname;
-                    RegistryKey YtmThumbnails = Registry.CurrentUser.OpenSubKey(regkeyname, true);
-                    if (YtmThumbnails != null)
+                    RegistryKey regkey = Registry.CurrentUser.OpenSubKey(regkeyname, true);
+                    if (regkey != null)
                     {
-                        string[] key_val_names = YtmThumbnails.GetValueNames();
-                        foreach (var xsubkey in key_val_names)
+                        string[] key_val_names = regkey.GetValueNames();
+                        foreach (string subkey in key_val_names)
                         {
-                            string subkey = xsubkey;
                             if (dt_cleaning_services.Select("name='" + EscapeQuotes(subkey) + "'").Length == 0 && dt_cleaning_Scheduletask.Select("name='" + EscapeQuotes(subkey) + "'").Length == 0)
                             {
                                 continue;
                             }
                             try
                             {
-                                YtmThumbnails.SetValue(subkey, "");
-                                YtmThumbnails.DeleteValue(subkey, true);
+                                regkey.SetValue(subkey, "");
+                                regkey.DeleteValue(subkey, true);
                             }
                             catch
                             {
@@ -893,7 +884,7 @@ namespace pridelin.classes
                         }
                         if (root != null)
                         {
-                            string kv_masterregkeyname_file_del = string.Empty;
+                            string subkeydeleted = string.Empty;
                             try
                             {
                                 Thread.Sleep(1);
@@ -901,7 +892,7 @@ namespace pridelin.classes
                                 // value deletion below is attempted only when Name was not a
                                 // removable subkey.
                                 root.DeleteSubKeyTree(dttarr["Name"].ToString(), true);
-                                kv_masterregkeyname_file_del = "ok";
+                                subkeydeleted = "ok";
                                 int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                 Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
                                 // File_Location holds Type, a slash and the hive name, e.g.
@@ -912,7 +903,7 @@ namespace pridelin.classes
                             catch
                             {
                             }
-                            if (kv_masterregkeyname_file_del == string.Empty)
+                            if (subkeydeleted == string.Empty)
                             {
                                 try
                                 {
@@ -951,12 +942,12 @@ namespace pridelin.classes
                         }
                         if (root != null)
                         {
-                            string kv_masterregkeyname_file_del = string.Empty;
+                            string subkeydeleted = string.Empty;
                             try
                             {
                                 Thread.Sleep(1);
                                 root.DeleteSubKeyTree(dttarr["Name"].ToString(), true);
-                                kv_masterregkeyname_file_del = "ok";
+                                subkeydeleted = "ok";
                                 int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                 Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
                                 int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + EscapeQuotes(dttarr["Type"].ToString()) + "/" + EscapeQuotes(dttarr["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Registry)')");
@@ -965,7 +956,7 @@ namespace pridelin.classes
                             catch
                             {
                             }
-                            if (kv_masterregkeyname_file_del == string.Empty)
+                            if (subkeydeleted == string.Empty)
                             {
                                 try
                                 {
@@ -1002,12 +993,12 @@ namespace pridelin.classes
                         }
                         if (root != null)
                         {
-                            string kv_masterregkeyname_file_del = string.Empty;
+                            string subkeydeleted = string.Empty;
                             try
                             {
                                 Thread.Sleep(1);
                                 root.DeleteSubKeyTree(dttarr["Name"].ToString(), true);
-                                kv_masterregkeyname_file_del = "ok";
+                                subkeydeleted = "ok";
                                 int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                 Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
                                 int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + EscapeQuotes(dttarr["Type"].ToString()) + "/" + EscapeQuotes(dttarr["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Registry)')");
@@ -1016,7 +1007,7 @@ namespace pridelin.classes
                             catch
                             {
                             }
-                            if (kv_masterregkeyname_file_del == string.Empty)
+                            if (subkeydeleted == string.Empty)
                             {
                                 try
                                 {
@@ -1053,12 +1044,12 @@ namespace pridelin.classes
                         }
                         if (root != null)
                         {
-                            string kv_masterregkeyname_file_del = string.Empty;
+                            string subkeydeleted = string.Empty;
                             try
                             {
                                 Thread.Sleep(1);
                                 root.DeleteSubKeyTree(dttarr["Name"].ToString(), true);
-                                kv_masterregkeyname_file_del = "ok";
+                                subkeydeleted = "ok";
                                 int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                 Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
                                 int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + EscapeQuotes(dttarr["Type"].ToString()) + "/" + EscapeQuotes(dttarr["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Registry)')");
@@ -1067,7 +1058,7 @@ namespace pridelin.classes
                             catch
                             {
                             }
-                            if (kv_masterregkeyname_file_del == string.Empty)
+                            if (subkeydeleted == string.Empty)
                             {
                                 try
                                 {
@@ -1104,12 +1095,12 @@ namespace pridelin.classes
                         }
                         if (root != null)
                         {
-                            string kv_masterregkeyname_file_del = string.Empty;
+                            string subkeydeleted = string.Empty;
                             try
                             {
                                 Thread.Sleep(1);
                                 root.DeleteSubKeyTree(dttarr["Name"].ToString(), true);
-                                kv_masterregkeyname_file_del = "ok";
+                                subkeydeleted = "ok";
                                 int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                 Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
                                 int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + EscapeQuotes(dttarr["Type"].ToString()) + "/" + EscapeQuotes(dttarr["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Registry)')");
@@ -1118,7 +1109,7 @@ namespace pridelin.classes
                             catch
                             {
                             }
-                            if (kv_masterregkeyname_file_del == string.Empty)
+                            if (subkeydeleted == string.Empty)
                             {
                                 try
                                 {
@@ -1166,13 +1157,12 @@ namespace pridelin.classes
                         {
                             string extract = dttarr["extract"].ToString();
                             string Type = dttarr["Type"].ToString();
-                            string name1 = dttarr["Name"].ToString();
                             string name = dttarr["Name"].ToString();
                             string key = dttarr["key"].ToString();
                             // Splitting on backslash and rejoining all but the last segment gives
                             // the parent folder with a trailing backslash. Example: C:\a\b\x.zip
                             // gives C:\a\b\.
-                            string[] tet1 = Type.Split('\\');
+                            string[] segments = Type.Split('\\');
                            
                             if (extract == ".zip" || extract == ".rar")
                             {
@@ -1183,10 +1173,10 @@ namespace pridelin.classes
                                         // DotNetZip rewrites the archive on Save. A missing entry,
                                         // a locked archive or a bad path is ignored. .rar archives
                                         // are never opened.
-                                        using (Ionic.Zip.ZipFile xarchive = new Ionic.Zip.ZipFile(Type))
+                                        using (Ionic.Zip.ZipFile archive = new Ionic.Zip.ZipFile(Type))
                                         {
-                                            xarchive.RemoveEntry(name);
-                                            xarchive.Save();
+                                            archive.RemoveEntry(name);
+                                            archive.Save();
                                         }
                                     }
                                     catch
@@ -1196,9 +1186,9 @@ namespace pridelin.classes
                                 }
                             }
                             string actualpath = "";
-                            for (int i = 0; i < tet1.Length - 1; i++)
+                            for (int i = 0; i < segments.Length - 1; i++)
                             {
-                                actualpath = actualpath + tet1[i] + "\\";
+                                actualpath = actualpath + segments[i] + "\\";
                             }
                             string path_1 = actualpath + name;
                             string path = actualpath;
@@ -1223,7 +1213,7 @@ namespace pridelin.classes
                             if (extract != ".rar" )
                             {
                                 int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
-                                int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(name1) + "','" + EscapeQuotes(Type) + "','" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123" + "','" + EscapeQuotes(key) + "')");
+                                int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(name) + "','" + EscapeQuotes(Type) + "','" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123" + "','" + EscapeQuotes(key) + "')");
                             }
                         }
                     }
