@@ -475,7 +475,7 @@ namespace pridelin.Implementation
                     //IT will update how many downloaded files, when user close the application open again start download another next level files alerady download files.
 
                     insDate = "Insert into down_file(filename,records) values('" + dataSet.Tables[0].Rows[i]["filenm"].ToString().Replace("'", "''") + "','" + dataSet.Tables[0].Rows[i]["records"].ToString().Replace("'", "''") + "')";
-                    int cnt = SQL_data4.ExecuteNonQuery(insDate);
+                    SQL_data4.ExecuteNonQuery(insDate);
 
                     // The url column is joined to the file name with no separator added, so it
                     // must end with its own "/". For example, url ".../lists/" with filenm "a"
@@ -537,7 +537,7 @@ namespace pridelin.Implementation
                 {
                     // This runs only after updateDb returns without throwing. A failure of this
                     // update is ignored and leaves the file without status 1.
-                    int cnt = SQL_data4.ExecuteNonQuery("update down_file set status=1 where filename='" + (filename ?? "").Replace("'", "''") + "'");
+                    SQL_data4.ExecuteNonQuery("update down_file set status=1 where filename='" + (filename ?? "").Replace("'", "''") + "'");
                 }
                 catch (Exception)
                 {
@@ -682,7 +682,7 @@ namespace pridelin.Implementation
             Date = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
             string Inscomp = "";
             Inscomp = "Insert into setting_logs(Createdon,Type) values('" + Date + "','" + (Settingval ?? "").Replace("'", "''") + "')";
-            int cnt = SQL_data.ExecuteNonQuery(Inscomp);
+            SQL_data.ExecuteNonQuery(Inscomp);
         }
 
         /// <summary>
@@ -695,7 +695,7 @@ namespace pridelin.Implementation
             // Status 1 takes the row out of getschedulefunction, which reads only rows with
             // Status=0.
             sql = "update Schedule_details set status=1 where Sc_Id=" + schiD;
-            int cnt = SQL_data.ExecuteNonQuery(sql);
+            SQL_data.ExecuteNonQuery(sql);
         }
 
         /// <summary>
@@ -818,7 +818,7 @@ namespace pridelin.Implementation
                                                               ",'Real_Scan')";
 
 
-            int cnt = SQL_data.ExecuteNonQuery(sql);
+            SQL_data.ExecuteNonQuery(sql);
 
             #endregion
         }//End Update Tabel
@@ -887,7 +887,7 @@ namespace pridelin.Implementation
                                 }
 
                                 sql = delQuar_Daylogs + ";";
-                                int cnt = SQL_data.ExecuteNonQuery(sql);
+                                SQL_data.ExecuteNonQuery(sql);
                             }
                         }
                     }
@@ -977,7 +977,7 @@ namespace pridelin.Implementation
 
 
                                     sql = DelQuarsizelogs + ";";
-                                    int cnt = SQL_data.ExecuteNonQuery(sql);
+                                    SQL_data.ExecuteNonQuery(sql);
 
                                 }
                             }
@@ -1033,87 +1033,87 @@ namespace pridelin.Implementation
                                     // Each table is purged by its own statement. If one statement
                                     // throws, the catch skips the tables after it.
                                     delreportDeylogs = "delete from LogDetails where strftime('%Y-%m-%d', Date) <'" + setdate + "';";
-                                    int cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                     delreportDeylogs = "delete from Error_Details_logs where strftime('%Y-%m-%d', createdon) <'" + setdate + "';";
-                                    cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                     delreportDeylogs = "delete from setting_logs where strftime('%Y-%m-%d', createdon) <'" + setdate + "';";
-                                    cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                     delreportDeylogs = "delete from templogs where strftime('%Y-%m-%d', createdon) <'" + setdate + "';";
-                                    cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                     delreportDeylogs = "delete from registrylog where strftime('%Y-%m-%d', createdon) <'" + setdate + "';";
-                                    cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                     delreportDeylogs = "delete from virus_delete_logs where strftime('%Y-%m-%d', Delete_date) <'" + setdate + "';";
-                                    cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                 }
                                 else if (checkval == "1 Week")
                                 {
                                     setdate = DateTime.Now.AddDays(-7).ToString("yyyy-MM-dd");
 
                                     delreportDeylogs = "delete from LogDetails where strftime('%Y-%m-%d', Date) <'" + setdate + "';";
-                                    int cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                     delreportDeylogs = "delete from Error_Details_logs where strftime('%Y-%m-%d', createdon) <'" + setdate + "';";
-                                    cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                     delreportDeylogs = "delete from setting_logs where strftime('%Y-%m-%d', createdon) <'" + setdate + "';";
-                                    cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                     delreportDeylogs = "delete from templogs where strftime('%Y-%m-%d', createdon) <'" + setdate + "';";
-                                    cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                     delreportDeylogs = "delete from registrylog where strftime('%Y-%m-%d', createdon) <'" + setdate + "';";
-                                    cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                     delreportDeylogs = "delete from virus_delete_logs where strftime('%Y-%m-%d', Delete_date) <'" + setdate + "';";
-                                    cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                 }
                                 else if (checkval == "1 Month")
                                 {
                                     setdate = DateTime.Now.AddDays(-30).ToString("yyyy-MM-dd");
 
                                     delreportDeylogs = "delete from LogDetails where strftime('%Y-%m-%d', Date) <'" + setdate + "';";
-                                    int cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                     delreportDeylogs = "delete from Error_Details_logs where strftime('%Y-%m-%d', createdon) <'" + setdate + "';";
-                                    cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                     delreportDeylogs = "delete from setting_logs where strftime('%Y-%m-%d', createdon) <'" + setdate + "';";
-                                    cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                     delreportDeylogs = "delete from templogs where strftime('%Y-%m-%d', createdon) <'" + setdate + "';";
-                                    cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                     delreportDeylogs = "delete from registrylog where strftime('%Y-%m-%d', createdon) <'" + setdate + "';";
-                                    cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                     // SQLite table names ignore case, so Virus_delete_logs is the
                                     // same table as virus_delete_logs.
                                     delreportDeylogs = "delete from Virus_delete_logs where strftime('%Y-%m-%d', Delete_date) <'" + setdate + "';";
-                                    cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                 }
                                 else if (checkval == "6 Month")
                                 {
                                     setdate = DateTime.Now.AddDays(-180).ToString("yyyy-MM-dd");
 
                                     delreportDeylogs = "delete from LogDetails where strftime('%Y-%m-%d', Date) <'" + setdate + "';";
-                                    int cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                     delreportDeylogs = "delete from Error_Details_logs where strftime('%Y-%m-%d', createdon) <'" + setdate + "';";
-                                    cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                     delreportDeylogs = "delete from setting_logs where strftime('%Y-%m-%d', createdon) <'" + setdate + "';";
-                                    cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                     delreportDeylogs = "delete from templogs where strftime('%Y-%m-%d', createdon) <'" + setdate + "';";
-                                    cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                     delreportDeylogs = "delete from registrylog where strftime('%Y-%m-%d', createdon) <'" + setdate + "';";
-                                    cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                     delreportDeylogs = "delete from virus_delete_logs where strftime('%Y-%m-%d', Delete_date) <'" + setdate + "';";
-                                    cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                 }
                                 else if (checkval == "1 Year")
                                 {
                                     setdate = DateTime.Now.AddDays(-365).ToString("yyyy-MM-dd");
 
                                     delreportDeylogs = "delete from LogDetails where strftime('%Y-%m-%d', Date) <'" + setdate + "';";
-                                    int cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                     delreportDeylogs = "delete from Error_Details_logs where strftime('%Y-%m-%d', createdon) <'" + setdate + "';";
-                                    cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                     delreportDeylogs = "delete from setting_logs where strftime('%Y-%m-%d', createdon) <'" + setdate + "';";
-                                    cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                     delreportDeylogs = "delete from templogs where strftime('%Y-%m-%d', createdon) <'" + setdate + "';";
-                                    cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                     delreportDeylogs = "delete from registrylog where strftime('%Y-%m-%d', createdon) <'" + setdate + "';";
-                                    cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                     delreportDeylogs = "delete from virus_delete_logs where strftime('%Y-%m-%d', Delete_date) <'" + setdate + "';";
-                                    cnt = SQL_data.ExecuteNonQuery(delreportDeylogs);
+                                    SQL_data.ExecuteNonQuery(delreportDeylogs);
                                 }
 
                             }
@@ -1208,22 +1208,22 @@ namespace pridelin.Implementation
                                         if (sizein <= reportfilesize)
                                         {
                                             Delreportsizelogs = "delete from LogDetails;";
-                                            int output = SQL_data.ExecuteNonQuery(Delreportsizelogs);
+                                            SQL_data.ExecuteNonQuery(Delreportsizelogs);
 
                                             Delreportsizelogs = "delete from Error_Details_logs";
-                                            output = SQL_data.ExecuteNonQuery(Delreportsizelogs);
+                                            SQL_data.ExecuteNonQuery(Delreportsizelogs);
 
                                             Delreportsizelogs = "delete from setting_logs";
-                                            output = SQL_data.ExecuteNonQuery(Delreportsizelogs);
+                                            SQL_data.ExecuteNonQuery(Delreportsizelogs);
 
                                             Delreportsizelogs = "delete from templogs";
-                                            output = SQL_data.ExecuteNonQuery(Delreportsizelogs);
+                                            SQL_data.ExecuteNonQuery(Delreportsizelogs);
 
                                             Delreportsizelogs = "delete from registrylog";
-                                            output = SQL_data.ExecuteNonQuery(Delreportsizelogs);
+                                            SQL_data.ExecuteNonQuery(Delreportsizelogs);
 
                                             Delreportsizelogs = "delete from virus_delete_logs";
-                                            output = SQL_data.ExecuteNonQuery(Delreportsizelogs);
+                                            SQL_data.ExecuteNonQuery(Delreportsizelogs);
                                         }
 
                                     }
@@ -1234,22 +1234,22 @@ namespace pridelin.Implementation
                                         if (sizein <= reportfilesize)
                                         {
                                             Delreportsizelogs = "delete from LogDetails;";
-                                            int output = SQL_data.ExecuteNonQuery(Delreportsizelogs);
+                                            SQL_data.ExecuteNonQuery(Delreportsizelogs);
 
                                             Delreportsizelogs = "delete from Error_Details_logs";
-                                            output = SQL_data.ExecuteNonQuery(Delreportsizelogs);
+                                            SQL_data.ExecuteNonQuery(Delreportsizelogs);
 
                                             Delreportsizelogs = "delete from setting_logs";
-                                            output = SQL_data.ExecuteNonQuery(Delreportsizelogs);
+                                            SQL_data.ExecuteNonQuery(Delreportsizelogs);
 
                                             Delreportsizelogs = "delete from templogs";
-                                            output = SQL_data.ExecuteNonQuery(Delreportsizelogs);
+                                            SQL_data.ExecuteNonQuery(Delreportsizelogs);
 
                                             Delreportsizelogs = "delete from registrylog";
-                                            output = SQL_data.ExecuteNonQuery(Delreportsizelogs);
+                                            SQL_data.ExecuteNonQuery(Delreportsizelogs);
 
                                             Delreportsizelogs = "delete from virus_delete_logs";
-                                            output = SQL_data.ExecuteNonQuery(Delreportsizelogs);
+                                            SQL_data.ExecuteNonQuery(Delreportsizelogs);
 
                                         }
                                     }
@@ -1388,7 +1388,7 @@ namespace pridelin.Implementation
                     // New events are stored with Isshow '0' and the service's Id in Ws_Event_id.
                     // Every text value has its quotes doubled.
                     Inscomp = "Insert into Anti_Events(Event_title,Event_Desc,Category,Event_Date,Isshow,Ws_Event_id) values('" + tit + "','" + desc + "','" + cat + "','" + d + "','0','" + maxid + "')";
-                    int cnt = SQL_data.ExecuteNonQuery(Inscomp);
+                    SQL_data.ExecuteNonQuery(Inscomp);
                 }
                 #endregion
             }
@@ -1469,7 +1469,7 @@ namespace pridelin.Implementation
         public void TruncateScheduleDetails()
         {
             sql = "Delete from Schedule_Details;";
-            int cnt = SQL_data.ExecuteNonQuery(sql);
+            SQL_data.ExecuteNonQuery(sql);
         }
 
 

@@ -153,9 +153,6 @@ namespace pridelin.classes
 
             if (dt_cleaning_files.Rows.Count > 0)
             {
-                int res;
-                int lr;
-                int res1;
               
                 foreach (DataRow dtt in dt_cleaning_files.Rows)
                 {
@@ -164,12 +161,12 @@ namespace pridelin.classes
                     {
                         Thread.Sleep(1);
                         File.Delete(dtt["Path"].ToString());
-                        res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dtt["id"].ToString()) + "'");
+                        SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dtt["id"].ToString()) + "'");
                         // Stored as yyyy-MM-dd HH:mm:ss followed by the fixed text .123123. Every
                         // log insert in this class uses this shape, and Scan.Date_scan keeps the
                         // latest value for other readers.
                         Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
-                        lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dtt["Name"].ToString()) + "','" + EscapeQuotes(dtt["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(File)')");
+                        SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dtt["Name"].ToString()) + "','" + EscapeQuotes(dtt["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(File)')");
                         removeprocess(1);
                     }
                     catch 
@@ -179,10 +176,10 @@ namespace pridelin.classes
                         // unhandlefiles dates use dd-MMM-yyyy, whose month abbreviation depends on
                         // the current culture. This differs from the sortable form used for
                         // Virus_delete_logs.
-                        res1 = SQL_data.ExecuteNonQuery("insert into unhandlefiles(createddate,path) values('" + DateTime.Now.ToString("dd-MMM-yyyy") + "','" + EscapeQuotes(dtt["Path"].ToString()) + "')");
-                        res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dtt["id"].ToString()) + "'");
+                        SQL_data.ExecuteNonQuery("insert into unhandlefiles(createddate,path) values('" + DateTime.Now.ToString("dd-MMM-yyyy") + "','" + EscapeQuotes(dtt["Path"].ToString()) + "')");
+                        SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dtt["id"].ToString()) + "'");
                         Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
-                        lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dtt["Name"].ToString()) + "','" + EscapeQuotes(dtt["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(File)')");
+                        SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dtt["Name"].ToString()) + "','" + EscapeQuotes(dtt["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(File)')");
                         removeprocess(1);
                     }
                 }
@@ -199,9 +196,6 @@ namespace pridelin.classes
         {
             if (dt_cleaning_folders.Rows.Count > 0)
             {
-                int res;
-                int lr;
-                int res1;
                 foreach (DataRow dtt in dt_cleaning_folders.Rows)
                 {
                    
@@ -209,18 +203,18 @@ namespace pridelin.classes
                     {
                         Thread.Sleep(1);
                         Directory.Delete(dtt["Path"].ToString(), true);
-                        res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dtt["id"].ToString()) + "'");
+                        SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dtt["id"].ToString()) + "'");
                         Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
-                        lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dtt["Name"].ToString()) + "','" + EscapeQuotes(dtt["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Folder)')");
+                        SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dtt["Name"].ToString()) + "','" + EscapeQuotes(dtt["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Folder)')");
                         removeprocess(1);
                     }
                     catch
                     {
                         
-                        res1 = SQL_data.ExecuteNonQuery("insert into unhandlefiles(createddate,path) values('" + DateTime.Now.ToString("dd-MMM-yyyy") + "','" + EscapeQuotes(dtt["Path"].ToString()) + "')");
-                        res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dtt["id"].ToString()) + "'");
+                        SQL_data.ExecuteNonQuery("insert into unhandlefiles(createddate,path) values('" + DateTime.Now.ToString("dd-MMM-yyyy") + "','" + EscapeQuotes(dtt["Path"].ToString()) + "')");
+                        SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dtt["id"].ToString()) + "'");
                         Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
-                        lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dtt["Name"].ToString()) + "','" + EscapeQuotes(dtt["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Folder)')");
+                        SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dtt["Name"].ToString()) + "','" + EscapeQuotes(dtt["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Folder)')");
                         removeprocess(1);
                     }
                 }
@@ -287,9 +281,9 @@ namespace pridelin.classes
                             }
                         }
 
-                        int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dtt["id"].ToString()) + "'");
+                        SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dtt["id"].ToString()) + "'");
                         Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
-                        int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dtt["Name"].ToString()) + "','" + EscapeQuotes(dtt["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(chrome)')");
+                        SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dtt["Name"].ToString()) + "','" + EscapeQuotes(dtt["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(chrome)')");
                         removeprocess(1);
                     }
                     catch
@@ -315,9 +309,9 @@ namespace pridelin.classes
                     {
                         Thread.Sleep(1);
                         File.Delete(dtt["Path"].ToString());
-                        int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dtt["id"].ToString()) + "'");
+                        SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dtt["id"].ToString()) + "'");
                         Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
-                        int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dtt["Name"].ToString()) + "','" + EscapeQuotes(dtt["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Firefox)')");
+                        SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dtt["Name"].ToString()) + "','" + EscapeQuotes(dtt["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Firefox)')");
                         removeprocess(1);
                     }
                     catch
@@ -326,9 +320,9 @@ namespace pridelin.classes
                     {
                         Thread.Sleep(1);
                         Directory.Delete(dtt["Path"].ToString(), true);
-                        int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dtt["id"].ToString()) + "'");
+                        SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dtt["id"].ToString()) + "'");
                         Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
-                        int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dtt["Name"].ToString()) + "','" + EscapeQuotes(dtt["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Firefox)')");
+                        SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dtt["Name"].ToString()) + "','" + EscapeQuotes(dtt["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Firefox)')");
                         removeprocess(1);
                     }
                     catch { }
@@ -374,9 +368,9 @@ namespace pridelin.classes
                                 // of sc delete is not awaited. The log rows below are written
                                 // whether or not the service is actually removed.
                                 Process.Start(startinfo);
-                                int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
+                                SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                 Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
-                                int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + string.Empty + "','" + Scan.Date_scan + "','Malware(Service)')");
+                                SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + string.Empty + "','" + Scan.Date_scan + "','Malware(Service)')");
                             }
                             catch
                             {
@@ -398,9 +392,9 @@ namespace pridelin.classes
                                 try
                                 {
                                     Process.Start(startinfo);
-                                    int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
+                                    SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                     Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
-                                    int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + string.Empty + "','" + Scan.Date_scan + "','Malware(Service)')");
+                                    SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + string.Empty + "','" + Scan.Date_scan + "','Malware(Service)')");
                                 }
                                 catch
                                 {
@@ -426,9 +420,9 @@ namespace pridelin.classes
                                 try
                                 {
                                     Process.Start(startinfo);
-                                    int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
+                                    SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                     Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
-                                    int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + string.Empty + "','" + Scan.Date_scan + "','Malware(Service)')");
+                                    SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + string.Empty + "','" + Scan.Date_scan + "','Malware(Service)')");
                                 }
                                 catch
                                 {
@@ -449,9 +443,9 @@ namespace pridelin.classes
                                     try
                                     {
                                         Process.Start(startinfo);
-                                        int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
+                                        SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                         Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
-                                        int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + string.Empty + "','" + Scan.Date_scan + "','Malware(Service)')");
+                                        SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + string.Empty + "','" + Scan.Date_scan + "','Malware(Service)')");
                                     }
                                     catch
                                     {
@@ -481,9 +475,9 @@ namespace pridelin.classes
                             try
                             {
                                 Process.Start(startinfo);
-                                int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
+                                SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                 Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
-                                int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + string.Empty + "','" + Scan.Date_scan + "','Malware(Service)')");
+                                SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + string.Empty + "','" + Scan.Date_scan + "','Malware(Service)')");
                             }
                             catch
                             {
@@ -505,9 +499,9 @@ namespace pridelin.classes
                                 try
                                 {
                                     Process.Start(startinfo);
-                                    int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
+                                    SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                     Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
-                                    int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + string.Empty + "','" + Scan.Date_scan + "','Malware(Service)')");
+                                    SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + string.Empty + "','" + Scan.Date_scan + "','Malware(Service)')");
                                 }
                                 catch
                                 {
@@ -531,9 +525,9 @@ namespace pridelin.classes
                                 try
                                 {
                                     Process.Start(startinfo);
-                                    int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
+                                    SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                     Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
-                                    int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + string.Empty + "','" + Scan.Date_scan + "','Malware(Service)')");
+                                    SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + string.Empty + "','" + Scan.Date_scan + "','Malware(Service)')");
                                 }
                                 catch
                                 {
@@ -554,9 +548,9 @@ namespace pridelin.classes
                                     try
                                     {
                                         Process.Start(startinfo);
-                                        int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
+                                        SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                         Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
-                                        int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + string.Empty + "','" + Scan.Date_scan + "','Malware(Service)')");
+                                        SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + string.Empty + "','" + Scan.Date_scan + "','Malware(Service)')");
                                     }
                                     catch
                                     {
@@ -651,9 +645,9 @@ namespace pridelin.classes
                         startinfo.Arguments = "/delete /tn \"" + CmdSafe(Path.GetFileName(filename)) + "\" /f";
                         startinfo.UseShellExecute = true;
                         Process.Start(startinfo);
-                        int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
+                        SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                         Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
-                        int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + string.Empty + "','" + Scan.Date_scan + "','Malware(ScheduleTask)')");
+                        SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + string.Empty + "','" + Scan.Date_scan + "','Malware(ScheduleTask)')");
                     }
                     catch
                     {
@@ -893,11 +887,11 @@ namespace pridelin.classes
                                 // removable subkey.
                                 root.DeleteSubKeyTree(dttarr["Name"].ToString(), true);
                                 subkeydeleted = "ok";
-                                int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
+                                SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                 Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
                                 // File_Location holds Type, a slash and the hive name, e.g.
                                 // Software\Foo/HKEY_CURRENT_USER.
-                                int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + EscapeQuotes(dttarr["Type"].ToString()) + "/"+ EscapeQuotes(dttarr["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Registry)')");
+                                SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + EscapeQuotes(dttarr["Type"].ToString()) + "/"+ EscapeQuotes(dttarr["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Registry)')");
                                 removeprocess(1);
                             }
                             catch
@@ -916,9 +910,9 @@ namespace pridelin.classes
                                 }
                                 try
                                 {
-                                    int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
+                                    SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                     Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
-                                    int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + EscapeQuotes(dttarr["Type"].ToString()) + "/" + EscapeQuotes(dttarr["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Registry)')");
+                                    SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + EscapeQuotes(dttarr["Type"].ToString()) + "/" + EscapeQuotes(dttarr["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Registry)')");
                                     removeprocess(1);
                                 }
                                 catch
@@ -948,9 +942,9 @@ namespace pridelin.classes
                                 Thread.Sleep(1);
                                 root.DeleteSubKeyTree(dttarr["Name"].ToString(), true);
                                 subkeydeleted = "ok";
-                                int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
+                                SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                 Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
-                                int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + EscapeQuotes(dttarr["Type"].ToString()) + "/" + EscapeQuotes(dttarr["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Registry)')");
+                                SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + EscapeQuotes(dttarr["Type"].ToString()) + "/" + EscapeQuotes(dttarr["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Registry)')");
                                 removeprocess(1);
                             }
                             catch
@@ -967,9 +961,9 @@ namespace pridelin.classes
                                 }
                                 try
                                 {
-                                    int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
+                                    SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                     Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
-                                    int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + EscapeQuotes(dttarr["Type"].ToString()) + "/" + EscapeQuotes(dttarr["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Registry)')");
+                                    SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + EscapeQuotes(dttarr["Type"].ToString()) + "/" + EscapeQuotes(dttarr["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Registry)')");
                                     removeprocess(1);
                                 }
                                 catch
@@ -999,9 +993,9 @@ namespace pridelin.classes
                                 Thread.Sleep(1);
                                 root.DeleteSubKeyTree(dttarr["Name"].ToString(), true);
                                 subkeydeleted = "ok";
-                                int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
+                                SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                 Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
-                                int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + EscapeQuotes(dttarr["Type"].ToString()) + "/" + EscapeQuotes(dttarr["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Registry)')");
+                                SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + EscapeQuotes(dttarr["Type"].ToString()) + "/" + EscapeQuotes(dttarr["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Registry)')");
                                 removeprocess(1);
                             }
                             catch
@@ -1018,9 +1012,9 @@ namespace pridelin.classes
                                 }
                                 try
                                 {
-                                    int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
+                                    SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                     Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
-                                    int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + EscapeQuotes(dttarr["Type"].ToString()) + "/" + EscapeQuotes(dttarr["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Registry)')");
+                                    SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + EscapeQuotes(dttarr["Type"].ToString()) + "/" + EscapeQuotes(dttarr["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Registry)')");
                                     removeprocess(1);
                                 }
                                 catch
@@ -1050,9 +1044,9 @@ namespace pridelin.classes
                                 Thread.Sleep(1);
                                 root.DeleteSubKeyTree(dttarr["Name"].ToString(), true);
                                 subkeydeleted = "ok";
-                                int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
+                                SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                 Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
-                                int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + EscapeQuotes(dttarr["Type"].ToString()) + "/" + EscapeQuotes(dttarr["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Registry)')");
+                                SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + EscapeQuotes(dttarr["Type"].ToString()) + "/" + EscapeQuotes(dttarr["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Registry)')");
                                 removeprocess(1);
                             }
                             catch
@@ -1069,9 +1063,9 @@ namespace pridelin.classes
                                 }
                                 try
                                 {
-                                    int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
+                                    SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                     Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
-                                    int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + EscapeQuotes(dttarr["Type"].ToString()) + "/" + EscapeQuotes(dttarr["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Registry)')");
+                                    SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + EscapeQuotes(dttarr["Type"].ToString()) + "/" + EscapeQuotes(dttarr["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Registry)')");
                                     removeprocess(1);
                                 }
                                 catch
@@ -1101,9 +1095,9 @@ namespace pridelin.classes
                                 Thread.Sleep(1);
                                 root.DeleteSubKeyTree(dttarr["Name"].ToString(), true);
                                 subkeydeleted = "ok";
-                                int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
+                                SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                 Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
-                                int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + EscapeQuotes(dttarr["Type"].ToString()) + "/" + EscapeQuotes(dttarr["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Registry)')");
+                                SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + EscapeQuotes(dttarr["Type"].ToString()) + "/" + EscapeQuotes(dttarr["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Registry)')");
                                 removeprocess(1);
                             }
                             catch
@@ -1120,9 +1114,9 @@ namespace pridelin.classes
                                 }
                                 try
                                 {
-                                    int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
+                                    SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
                                     Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
-                                    int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + EscapeQuotes(dttarr["Type"].ToString()) + "/" + EscapeQuotes(dttarr["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Registry)')");
+                                    SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(dttarr["Name"].ToString()) + "','" + EscapeQuotes(dttarr["Type"].ToString()) + "/" + EscapeQuotes(dttarr["Path"].ToString()) + "','" + Scan.Date_scan + "','Malware(Registry)')");
                                     removeprocess(1);
                                 }
                                 catch
@@ -1212,8 +1206,8 @@ namespace pridelin.classes
                             // logged, with the key column used as Scan_type.
                             if (extract != ".rar" )
                             {
-                                int res = SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
-                                int lr = SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(name) + "','" + EscapeQuotes(Type) + "','" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123" + "','" + EscapeQuotes(key) + "')");
+                                SQL_data.ExecuteNonQuery("Delete from Error_Details where id='" + EscapeQuotes(dttarr["id"].ToString()) + "'");
+                                SQL_data.ExecuteNonQuery("Insert into Virus_delete_logs(File_Name,File_Location,Delete_date,Scan_type) values('" + EscapeQuotes(name) + "','" + EscapeQuotes(Type) + "','" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123" + "','" + EscapeQuotes(key) + "')");
                             }
                         }
                     }
@@ -1444,7 +1438,7 @@ namespace pridelin.classes
                             }
                             catch
                             {
-                                int res1 = SQL_data.ExecuteNonQuery("insert into unhandlefiles(createddate,path) values('" + DateTime.Now.ToString("dd-MMM-yyyy") + "','" + EscapeQuotes(dir.ToString()) + "')");
+                                SQL_data.ExecuteNonQuery("insert into unhandlefiles(createddate,path) values('" + DateTime.Now.ToString("dd-MMM-yyyy") + "','" + EscapeQuotes(dir.ToString()) + "')");
                             }
 
                         }
@@ -1497,7 +1491,7 @@ namespace pridelin.classes
                         }
                         catch
                         {
-                            int res1 = SQL_data.ExecuteNonQuery("insert into unhandlefiles(createddate,path) values('" + DateTime.Now.ToString("dd-MMM-yyyy") + "','" + EscapeQuotes(fileName.ToString()) + "')");
+                            SQL_data.ExecuteNonQuery("insert into unhandlefiles(createddate,path) values('" + DateTime.Now.ToString("dd-MMM-yyyy") + "','" + EscapeQuotes(fileName.ToString()) + "')");
                         }
                     }));
                 }
@@ -1596,7 +1590,7 @@ namespace pridelin.classes
                     catch
                     {
                         Thread.Sleep(2);
-                        int res1 = cleaning.SQL_data.ExecuteNonQuery("insert into unhandlefiles(createddate,path) values('" + DateTime.Now.ToString("dd-MMM-yyyy") + "','" + EscapeQuotes(dttarr["Path"].ToString()) + "')");
+                        cleaning.SQL_data.ExecuteNonQuery("insert into unhandlefiles(createddate,path) values('" + DateTime.Now.ToString("dd-MMM-yyyy") + "','" + EscapeQuotes(dttarr["Path"].ToString()) + "')");
                         Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
                         dt_cleanallfile.Rows.Add(dttarr["Name"].ToString(), dttarr["Path"].ToString(), Scan.Date_scan, dttarr["errortype"].ToString(), dttarr["id"].ToString());
                     }
@@ -1627,7 +1621,7 @@ namespace pridelin.classes
                     catch
                     {
                         Thread.Sleep(2);
-                        int res1 = cleaning.SQL_data.ExecuteNonQuery("insert into unhandlefiles(createddate,path) values('" + DateTime.Now.ToString("dd-MMM-yyyy") + "','" + EscapeQuotes(dttarr["Path"].ToString()) + "')");
+                        cleaning.SQL_data.ExecuteNonQuery("insert into unhandlefiles(createddate,path) values('" + DateTime.Now.ToString("dd-MMM-yyyy") + "','" + EscapeQuotes(dttarr["Path"].ToString()) + "')");
                         Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
                         dt_cleanallfile.Rows.Add(dttarr["Name"].ToString(), dttarr["Path"].ToString(), Scan.Date_scan, dttarr["errortype"].ToString(), dttarr["id"].ToString());
                     }
@@ -1656,7 +1650,7 @@ namespace pridelin.classes
                     catch
                     {
                         Thread.Sleep(2);
-                        int res1 = cleaning.SQL_data.ExecuteNonQuery("insert into unhandlefiles(createddate,path) values('" + DateTime.Now.ToString("dd-MMM-yyyy") + "','" + EscapeQuotes(dttarr["Path"].ToString()) + "')");
+                        cleaning.SQL_data.ExecuteNonQuery("insert into unhandlefiles(createddate,path) values('" + DateTime.Now.ToString("dd-MMM-yyyy") + "','" + EscapeQuotes(dttarr["Path"].ToString()) + "')");
                         Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
                         dt_cleanallfile.Rows.Add(dttarr["Name"].ToString(), dttarr["Path"].ToString(), Scan.Date_scan, dttarr["errortype"].ToString(), dttarr["id"].ToString());
                     }
@@ -1685,7 +1679,7 @@ namespace pridelin.classes
                     catch
                     {
                         Thread.Sleep(2);
-                        int res1 = cleaning.SQL_data.ExecuteNonQuery("insert into unhandlefiles(createddate,path) values('" + DateTime.Now.ToString("dd-MMM-yyyy") + "','" + EscapeQuotes(dttarr["Path"].ToString()) + "')");
+                        cleaning.SQL_data.ExecuteNonQuery("insert into unhandlefiles(createddate,path) values('" + DateTime.Now.ToString("dd-MMM-yyyy") + "','" + EscapeQuotes(dttarr["Path"].ToString()) + "')");
                         Scan.Date_scan = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
                         dt_cleanallfile.Rows.Add(dttarr["Name"].ToString(), dttarr["Path"].ToString(), Scan.Date_scan, dttarr["errortype"].ToString(), dttarr["id"].ToString());
                     }

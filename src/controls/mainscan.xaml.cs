@@ -567,7 +567,7 @@ insertlog_value();
                     {
                         // Old rows are deleted first so the stored findings hold only this scan's
                         // results. If the delete fails, new rows are saved on top of the old ones.
-                        int qresult = sldb.ExecuteNonQuery("Delete from Error_Details");
+                        sldb.ExecuteNonQuery("Delete from Error_Details");
                     }
                     catch
                     {

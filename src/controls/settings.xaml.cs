@@ -2319,7 +2319,7 @@ namespace pridelin.controls
                     // a fixed suffix.
                     string logcat = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ".123123";
                     String strunique = "Insert into setting_logs(Createdon,Type) values('" + logcat + "','" + shedulesettingsval + "')";
-                    int idaunique = SQL_data.ExecuteNonQuery(strunique);
+                    SQL_data.ExecuteNonQuery(strunique);
                 }
 
                 // A new settings instance reruns the constructor. The constructor queries the
