@@ -718,8 +718,7 @@ namespace pridelin.Implementation
                     // Registering a task at the highest run level needs administrator rights. If
                     // any step here throws, the catch falls back to the Run key.
                     onstartup.Principal.RunLevel = TaskRunLevel.Highest;
-                    BootTrigger bs = default(BootTrigger);
-                    bs = (BootTrigger)onstartup.Triggers.Add(new BootTrigger() { Enabled = true });
+                    BootTrigger bs = onstartup.Triggers.Add(new BootTrigger() { Enabled = true });
                     // The task starts four minutes after boot.
                     bs.Delay = TimeSpan.FromMinutes(4);
                     // Battery, idle and network conditions are all switched off, and

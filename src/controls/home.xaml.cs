@@ -61,7 +61,7 @@ namespace pridelin.controls
                 {
                     this.txtoperating.Text = Settings.Default.sys_info.ToString() + "/" + pridelin.Properties.Resources.thirtytwoBit;
                 }
-                this.txtcomputer.Text = Environment.MachineName.ToString();
+                this.txtcomputer.Text = Environment.MachineName;
                 this.txtprocessor.Text = Settings.Default.cpu_info.ToString();
                 this.txtmodel.Text = Settings.Default.computer_manufacture + "-" + Settings.Default.computer_info.ToString();
                 this.txtinsatll.Text = Settings.Default.installed_info.ToString();

@@ -130,11 +130,11 @@ namespace pridelin.controls
             {
                 // scanstart touches controls, so it must run on the UI thread. This worker blocks
                 // until it finishes.
-                Dispatcher.Invoke((Action)(() =>
+                Dispatcher.Invoke(() =>
                {
 
                    scanstart();// mainscan scanstart function run
-               }));
+               });
                 try
                 {
                     // This compares the whole hours elapsed since the stored fixdate against 2.
@@ -145,37 +145,37 @@ namespace pridelin.controls
                     {
                         if (lastminutes > 2)
                         {
-                            Dispatcher.Invoke((Action)(() =>
+                            Dispatcher.Invoke(() =>
                             {
                                 scanBtn.Command.Execute(null);
-                            }));
+                            });
                         }
                     }
                     else if (fixtype.ToString() == "all")
                     {
                         if (lastminutes > 2)
                         {
-                            Dispatcher.Invoke((Action)(() =>
+                            Dispatcher.Invoke(() =>
                             {
                                 scanBtn.Command.Execute(null);
 
-                            }));
+                            });
                         }
                     }
                     else
                     {
-                        Dispatcher.Invoke((Action)(() =>
+                        Dispatcher.Invoke(() =>
                         {
                             scanBtn.Command.Execute(null);
-                        }));
+                        });
                     }
                 }
                 catch
                 {
-                    Dispatcher.Invoke((Action)(() =>
+                    Dispatcher.Invoke(() =>
                     {
                         scanBtn.Command.Execute(null);
-                    }));
+                    });
                 }
             }
             catch
@@ -193,10 +193,10 @@ namespace pridelin.controls
             get { return txt_issues_malware.Text.ToString(); }
             set
             {
-                this.Dispatcher.Invoke((Action)(() =>
+                this.Dispatcher.Invoke(() =>
                 {
                     txt_issues_malware.Text = value;
-                }));
+                });
             }
         }
         public string issues_cleansystem
@@ -205,10 +205,10 @@ namespace pridelin.controls
             get { return txt_issues_cleansystem.Text.ToString(); }
             set
             {
-                this.Dispatcher.Invoke((Action)(() =>
+                this.Dispatcher.Invoke(() =>
                 {
                     txt_issues_cleansystem.Text = value;
-                }));
+                });
             }
         }
         public string issues_privacycleaner
@@ -217,10 +217,10 @@ namespace pridelin.controls
             get { return txt_issues_privacycleaner.Text.ToString(); }
             set
             {
-                this.Dispatcher.Invoke((Action)(() =>
+                this.Dispatcher.Invoke(() =>
                 {
                     txt_issues_privacycleaner.Text = value;
-                }));
+                });
             }
         }
         public string issues_pcoptimizer
@@ -229,10 +229,10 @@ namespace pridelin.controls
             get { return txt_issues_pcoptimizer.Text.ToString(); }
             set
             {
-                this.Dispatcher.Invoke((Action)(() =>
+                this.Dispatcher.Invoke(() =>
                 {
                     txt_issues_pcoptimizer.Text = value;
-                }));
+                });
             }
         }
         public string issues_Browser
@@ -241,10 +241,10 @@ namespace pridelin.controls
             get { return txt_issues_Browser.Text.ToString(); }
             set
             {
-                this.Dispatcher.Invoke((Action)(() =>
+                this.Dispatcher.Invoke(() =>
                 {
                     txt_issues_Browser.Text = value;
-                }));
+                });
 
             }
 
@@ -365,8 +365,8 @@ namespace pridelin.controls
 
                         // totalerror keeps the sum from the last tick. After the loop, it decides
                         // between saving findings and the no-issues path.
-                        totalerror = Convert.ToInt32(Convert.ToInt32((Convert.ToInt32(txt_issues_reg.Text) + Convert.ToInt32(txt_issues_malware.Text) + Convert.ToInt32(txt_issues_cleansystem.Text)
-                            + Convert.ToInt32(txt_issues_pcoptimizer.Text) + Convert.ToInt32(txt_issues_Browser.Text) + Convert.ToInt32(txt_issues_privacycleaner.Text))));
+                        totalerror = Convert.ToInt32(txt_issues_reg.Text) + Convert.ToInt32(txt_issues_malware.Text) + Convert.ToInt32(txt_issues_cleansystem.Text)
+                            + Convert.ToInt32(txt_issues_pcoptimizer.Text) + Convert.ToInt32(txt_issues_Browser.Text) + Convert.ToInt32(txt_issues_privacycleaner.Text);
                         txt_totalerror.Text = ((Convert.ToInt32(txt_issues_reg.Text) + Convert.ToInt32(txt_issues_malware.Text) + Convert.ToInt32(txt_issues_cleansystem.Text)
                             + Convert.ToInt32(txt_issues_pcoptimizer.Text) + Convert.ToInt32(txt_issues_Browser.Text) + Convert.ToInt32(txt_issues_privacycleaner.Text))).ToString() + " " + pridelin.Properties.Resources.issues_found_PC;
 
@@ -459,7 +459,7 @@ namespace pridelin.controls
                     }
 
                 }
-                Dispatcher.Invoke((Action)(() =>
+                Dispatcher.Invoke(() =>
                 {
 
 
@@ -543,7 +543,7 @@ insertlog_value();
                         }
                     }
 
-                }));
+                });
 
             }
             catch
@@ -560,7 +560,7 @@ insertlog_value();
         /// </summary>
         public void savescanningdata()
         {
-            this.Dispatcher.Invoke((Action)(() =>
+            this.Dispatcher.Invoke(() =>
             {
                     SQLiteDatabase sldb = new SQLiteDatabase();
                     try
@@ -621,7 +621,7 @@ insertlog_value();
                     }
 
                 // This is already on the UI thread, so this nested Invoke runs inline.
-                this.Dispatcher.Invoke((Action)(() =>
+                this.Dispatcher.Invoke(() =>
                 {
                     // Trial users always get the offer dialog after saving. Paid users get it only
                     // when the last tick counted issues.
@@ -652,10 +652,10 @@ insertlog_value();
                             {
                             }
                     }
-                }));
+                });
                 
 
-            }));
+            });
         }
         /// <summary>
         /// This aborts every check thread and then the allscan thread. A failure anywhere hides the
@@ -1045,7 +1045,7 @@ insertlog_value();
         /// </summary>
         public void scanstatus()
         {
-            this.Dispatcher.Invoke((Action)(() =>
+            this.Dispatcher.Invoke(() =>
             {
                 if (Scan.reg_process == "Completed")
                 {
@@ -1169,7 +1169,7 @@ insertlog_value();
                         txt_viewdeatils_Browser.Visibility = System.Windows.Visibility.Hidden;
                     }
                 }
-            }));
+            });
         }
 
         /// <summary>
@@ -1277,7 +1277,7 @@ insertlog_value();
                 {
                     txtoperating.Text = Settings.Default.sys_info.ToString() + "/" + pridelin.Properties.Resources.thirtytwoBit;
                 }
-                txtcomputer.Text = Environment.MachineName.ToString();
+                txtcomputer.Text = Environment.MachineName;
                 txtprocessor.Text = Settings.Default.cpu_info.ToString();
                 txtmodel.Text = Settings.Default.computer_manufacture + "-" + Settings.Default.computer_info.ToString();
                 txtinsatll.Text = Settings.Default.installed_info.ToString();

@@ -1624,7 +1624,7 @@ namespace pridelin.controls
                     TaskService service = new TaskService();
                     TaskDefinition td = service.NewTask();
                     td.Principal.RunLevel = TaskRunLevel.Highest;
-                    BootTrigger boot = (BootTrigger)td.Triggers.Add(new BootTrigger { Enabled = true });
+                    BootTrigger boot = td.Triggers.Add(new BootTrigger { Enabled = true });
                     boot.Delay = TimeSpan.FromMinutes(4);
                     td.Settings.DisallowStartIfOnBatteries = false;
                     td.Settings.StopIfGoingOnBatteries = false;
@@ -1784,7 +1784,7 @@ namespace pridelin.controls
                                     return;
                                 }
 
-                                DailyTrigger daily = (DailyTrigger)td.Triggers.Add(new DailyTrigger { DaysInterval = 1 });
+                                DailyTrigger daily = td.Triggers.Add(new DailyTrigger { DaysInterval = 1 });
                                 // The start boundary is today at the chosen time. For example,
                                 // "14", "30" and "05" give today 14:30:05. Bindhours and
                                 // Bindminuteseconds pad the items to two digits, and
@@ -1830,7 +1830,7 @@ namespace pridelin.controls
 
                                 // DaysOfWeek starts as Sunday only as an initial value. The block
                                 // below overwrites it from the Day combo.
-                                WeeklyTrigger weekly = (WeeklyTrigger)td.Triggers.Add(new WeeklyTrigger { DaysOfWeek = DaysOfTheWeek.Sunday, WeeksInterval = 1 });
+                                WeeklyTrigger weekly = td.Triggers.Add(new WeeklyTrigger { DaysOfWeek = DaysOfTheWeek.Sunday, WeeksInterval = 1 });
 
                                 weekly.StartBoundary = DateTime.Today + new TimeSpan(Convert.ToInt32(hour.Text), Convert.ToInt32(minute.Text), Convert.ToInt32(seconds.Text));
 
@@ -1895,7 +1895,7 @@ namespace pridelin.controls
                                     // The 1 passed here is replaced by DaysOfMonth below. For
                                     // example, picking "15" yields { 15 }, so the scan runs on the
                                     // 15th of every month.
-                                    MonthlyTrigger monthly = (MonthlyTrigger)td.Triggers.Add(new MonthlyTrigger(1, MonthsOfTheYear.AllMonths));
+                                    MonthlyTrigger monthly = td.Triggers.Add(new MonthlyTrigger(1, MonthsOfTheYear.AllMonths));
                                     monthly.StartBoundary = DateTime.Today + new TimeSpan(Convert.ToInt32(hour.Text), Convert.ToInt32(minute.Text), Convert.ToInt32(seconds.Text));
                                     monthly.DaysOfMonth = new int[] { Convert.ToInt32(((ComboBoxItem)dates.SelectedItem).Content.ToString()) };
                                     monthly.MonthsOfYear = MonthsOfTheYear.AllMonths;
@@ -1930,7 +1930,7 @@ namespace pridelin.controls
                             }
                             else if (rptsccombo.SelectionBoxItem.ToString().Trim() == "OnStartUp")
                             {
-                                BootTrigger boot = (BootTrigger)td.Triggers.Add(new BootTrigger { Enabled = true });
+                                BootTrigger boot = td.Triggers.Add(new BootTrigger { Enabled = true });
                                 // The scan starts four minutes after Windows boots.
                                 boot.Delay = TimeSpan.FromMinutes(4);
 

@@ -62,7 +62,7 @@ namespace pridelin.winForm
         }
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            txtdate.Text = pridelin.Properties.Resources.Date + ": "+Convert.ToString(DateTime.Now.ToString("dd MMMM yyyy hh:mm tt"));
+            txtdate.Text = pridelin.Properties.Resources.Date + ": "+DateTime.Now.ToString("dd MMMM yyyy hh:mm tt");
             if (Othersettings.maxid == "0" || Othersettings.maxid == string.Empty)
             {
                 // The looping thread starts before sqlitesave runs on the UI thread. It ends only
@@ -85,7 +85,7 @@ namespace pridelin.winForm
             {
                 this.Dispatcher.Invoke(new System.Action(() =>
                 {
-                       progressBar_loop.Value = Convert.ToDouble(value);
+                       progressBar_loop.Value = value;
                       
                 }));
             }
@@ -227,7 +227,7 @@ namespace pridelin.winForm
                         if (total_sqltable_cnt > 1000)
                         {
                             RecordsPerPage = 1000;
-                            dbtotalrecords = (float)total_sqltable_cnt / (float)RecordsPerPage;
+                            dbtotalrecords = (float)total_sqltable_cnt / RecordsPerPage;
                             totalpages = total_sqltable_cnt / RecordsPerPage;
                         }
                         else
@@ -235,7 +235,7 @@ namespace pridelin.winForm
                             if (total_sqltable_cnt > 100)
                             {
                                 RecordsPerPage = total_sqltable_cnt / 100;
-                                dbtotalrecords = (float)total_sqltable_cnt / (float)RecordsPerPage;
+                                dbtotalrecords = (float)total_sqltable_cnt / RecordsPerPage;
                                 totalpages = total_sqltable_cnt / RecordsPerPage;
                             }
                             else
