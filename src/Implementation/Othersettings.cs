@@ -145,12 +145,12 @@ namespace pridelin.Implementation
         /// <summary>
         /// declare datatable.
         /// </summary>
-        public static DataTable dfit = new DataTable();
+        public static DataTable foundfolders = new DataTable();
         /// <summary>
-        /// Running id for rows added to dfit: reset by each cleanup run, incremented in
+        /// Running id for rows added to foundfolders: reset by each cleanup run, incremented in
         /// DeleteDirectory.
         /// </summary>
-        private static int i = 0;
+        private static int folderid = 0;
 
         /// <summary>
         /// declare downloadcomplate_process variable.
@@ -299,17 +299,17 @@ namespace pridelin.Implementation
                 // The table is created on each run, after any left by an earlier run is removed,
                 // and its ids start again at 1.
                 myds.Tables.Clear();
-                i = 0;
-                dfit = myds.Tables.Add("virusfounder");
+                folderid = 0;
+                foundfolders = myds.Tables.Add("virusfounder");
                 DataColumn idcol = new DataColumn();
                 idcol.DataType = Type.GetType("System.String");
                 idcol.ColumnName = "id";
-                dfit.Columns.Add(idcol);
+                foundfolders.Columns.Add(idcol);
 
                 DataColumn pathcol = new DataColumn();
                 pathcol.DataType = Type.GetType("System.String");
                 pathcol.ColumnName = "path";
-                dfit.Columns.Add(pathcol);
+                foundfolders.Columns.Add(pathcol);
 
                 // Browsers are closed before their cache folders below are removed, so those files
                 // are not held open.
@@ -366,23 +366,23 @@ namespace pridelin.Implementation
                 // before walking into it, so children carry higher ids than their parents and are
                 // deleted first. Select matches the id text exactly, so ids must be the plain
                 // numbers DeleteDirectory writes.
-                int counter = dfit.Rows.Count;               
-                foreach (DataRow Row in dfit.Rows)
+                int counter = foundfolders.Rows.Count;               
+                foreach (DataRow Row in foundfolders.Rows)
                 {
-                    foreach (DataRow Row2 in dfit.Select("id='" + counter + "'"))
+                    foreach (DataRow folderrow in foundfolders.Select("id='" + counter + "'"))
                     {      
                         try
                             {
-                                Directory.Delete(Row2["path"].ToString(), true);
+                                Directory.Delete(folderrow["path"].ToString(), true);
                             }
                             catch { }                        
                         counter--;
                     }
                 }
                
-                if (dfit.Rows.Count > 0)
+                if (foundfolders.Rows.Count > 0)
                 {
-                    dfit.Rows.Clear();
+                    foundfolders.Rows.Clear();
                     // Removing the table lets a later run add "virusfounder" again, since the
                     // collection rejects a name it already holds.
                     myds.Tables.Clear();
@@ -408,8 +408,8 @@ namespace pridelin.Implementation
                     // every folder under it.
                     Dispatcher.CurrentDispatcher.Invoke(new Action(() =>
                     {
-                        i++;
-                        dfit.Rows.Add(i.ToString(), directory);
+                        folderid++;
+                        foundfolders.Rows.Add(folderid.ToString(), directory);
 
                     }));       
 
@@ -440,23 +440,22 @@ namespace pridelin.Implementation
         {
             #region getdataxmlsave in SQLite DB
             //Making instance of WebServices
-            SQLiteDatabase SQL_data4 = new SQLiteDatabase();
-            // Two separately created proxies are used; the second is called only when the first
-            // throws.
-            web_reference.WSPCsecurity.activate objval4 = new web_reference.WSPCsecurity.activate();
-            web_reference.WSPCsecurity.activate objval44 = new web_reference.WSPCsecurity.activate();
+            SQLiteDatabase SQL_data = new SQLiteDatabase();
+            // The direct-access proxy is tried first, and the indirect one only when it throws.
+            web_reference.WSPCsecurity.activate objval = new web_reference.WSPCsecurity.activate();
+            web_reference.WSPCsecurity.activate objval_ip = new web_reference.WSPCsecurity.activate();
 
             DataSet dataSet=new DataSet();
             try
             {
-                dataSet = objval44.malware_GetVirusFileList();
+                dataSet = objval_ip.malware_GetVirusFileList();
 
             }
             catch
             {
                 try
                 {
-                    dataSet = objval4.malware_GetVirusFileList();
+                    dataSet = objval.malware_GetVirusFileList();
                 }
                 catch (Exception)
                 {
@@ -475,7 +474,7 @@ namespace pridelin.Implementation
                     //IT will update how many downloaded files, when user close the application open again start download another next level files alerady download files.
 
                     insDate = "Insert into down_file(filename,records) values('" + dataSet.Tables[0].Rows[i]["filenm"].ToString().Replace("'", "''") + "','" + dataSet.Tables[0].Rows[i]["records"].ToString().Replace("'", "''") + "')";
-                    SQL_data4.ExecuteNonQuery(insDate);
+                    SQL_data.ExecuteNonQuery(insDate);
 
                     // The url column is joined to the file name with no separator added, so it
                     // must end with its own "/". For example, url ".../lists/" with filenm "a"
@@ -504,7 +503,7 @@ namespace pridelin.Implementation
         public static void ReadJSON(string url, string filename)
         {
             var dataSet = new DataSet();
-            SQLiteDatabase SQL_data4 = new SQLiteDatabase();
+            SQLiteDatabase SQL_data = new SQLiteDatabase();
 
             #region Call Dispatcher
 
@@ -530,14 +529,14 @@ namespace pridelin.Implementation
             Dispatcher.CurrentDispatcher.Invoke(new Action(() =>
             {
                 #region Updating JSON to SQlLite
-                SQL_data4.updateDb(dataSet);
+                SQL_data.updateDb(dataSet);
                
                 //IT will update downloaded file after completing the files store into DB.
                 try
                 {
                     // This runs only after updateDb returns without throwing. A failure of this
                     // update is ignored and leaves the file without status 1.
-                    SQL_data4.ExecuteNonQuery("update down_file set status=1 where filename='" + (filename ?? "").Replace("'", "''") + "'");
+                    SQL_data.ExecuteNonQuery("update down_file set status=1 where filename='" + (filename ?? "").Replace("'", "''") + "'");
                 }
                 catch (Exception)
                 {
@@ -1520,36 +1519,36 @@ namespace pridelin.Implementation
                     TaskService taskservice = new TaskService();
                     string format = "yyyy MM dd HH:mm";
 
-                    DataTable DT_schedule_1 = new DataTable();
+                    DataTable DT_schedule = new DataTable();
                     // Only the first pending row other than OnIdle is acted on. The query has no
                     // ORDER BY, so which pending row comes first is left to SQLite.
-                    DT_schedule_1 = SQL_opt.operation_Select("select Sc_Id,opr_type, status,scan_type,opr_start_time from Schedule_details where Status=0 and opr_type<>'OnIdle'");
+                    DT_schedule = SQL_opt.operation_Select("select Sc_Id,opr_type, status,scan_type,opr_start_time from Schedule_details where Status=0 and opr_type<>'OnIdle'");
 
 
-                    if (DT_schedule_1.Rows.Count > 0)
+                    if (DT_schedule.Rows.Count > 0)
                     {
-                        scantype = (DT_schedule_1.Rows[0]["scan_type"].ToString());
-                        oprtype = (DT_schedule_1.Rows[0]["opr_type"].ToString());
+                        scantype = (DT_schedule.Rows[0]["scan_type"].ToString());
+                        oprtype = (DT_schedule.Rows[0]["opr_type"].ToString());
                         // The query keeps only Status=0 rows, so statusnew is always 0 here and
                         // the statusnew checks below always hold.
-                        statusnew = Convert.ToInt32(DT_schedule_1.Rows[0]["status"]);
+                        statusnew = Convert.ToInt32(DT_schedule.Rows[0]["status"]);
 
                         if (oprtype == "Daily" && scantype == "Full Scan" && statusnew == 0)
                         {
                             Task t = taskservice.GetTask("pridelin_Daily");
                             if (t != null)
                             {
-                                // Despite its name, LastRunTime holds the task's next run time in
-                                // the Daily and Weekly branches. Only the Monthly branches read
-                                // the task's last run time.
-                                string LastRunTime = t.NextRunTime.ToString(format);
+                                // RunTime holds the task's next run time in the Daily and Weekly
+                                // branches. Only the Monthly branches read the task's last run
+                                // time.
+                                string RunTime = t.NextRunTime.ToString(format);
                                 // systime is set when this instance is created, not when this
                                 // method runs. Task times are therefore compared with construction
                                 // time.
                                 string CurrentTime = systime.ToString(format);
                                 // "HH" is the 24-hour clock. Seconds are dropped by the format, so
                                 // the match is to the minute.
-                                if (Convert.ToDateTime(LastRunTime).ToString("HH:mm")
+                                if (Convert.ToDateTime(RunTime).ToString("HH:mm")
                                      == Convert.ToDateTime(CurrentTime).ToString("HH:mm"))
                                 {                                   
 
@@ -1582,9 +1581,9 @@ namespace pridelin.Implementation
                             Task t = taskservice.GetTask("pridelin_Daily");
                             if (t != null)
                             {
-                                string LastRunTime = t.NextRunTime.ToString(format);
+                                string RunTime = t.NextRunTime.ToString(format);
                                 string CurrentTime = systime.ToString(format);
-                                if (Convert.ToDateTime(LastRunTime).ToString("HH:mm")
+                                if (Convert.ToDateTime(RunTime).ToString("HH:mm")
                                      == Convert.ToDateTime(CurrentTime).ToString("HH:mm"))
                                 {                                   
 
@@ -1616,13 +1615,13 @@ namespace pridelin.Implementation
                             Task t = taskservice.GetTask("pridelin_Weekly");
                             if (t != null)
                             {
-                                string LastRunTime = t.NextRunTime.ToString(format);
+                                string RunTime = t.NextRunTime.ToString(format);
                                 string CurrentTime = systime.ToString(format);
                                 // A Weekly match needs the same weekday as well as the same
                                 // time.
-                                if (Convert.ToDateTime(LastRunTime).DayOfWeek == Convert.ToDateTime(CurrentTime).DayOfWeek)
+                                if (Convert.ToDateTime(RunTime).DayOfWeek == Convert.ToDateTime(CurrentTime).DayOfWeek)
                                 {
-                                    if (Convert.ToDateTime(LastRunTime).ToString("HH:mm")
+                                    if (Convert.ToDateTime(RunTime).ToString("HH:mm")
                                      == Convert.ToDateTime(CurrentTime).ToString("HH:mm"))
                                     {                                       
 
@@ -1662,11 +1661,11 @@ namespace pridelin.Implementation
                             Task t = taskservice.GetTask("pridelin_Weekly");
                             if (t != null)
                             {
-                                string LastRunTime = t.NextRunTime.ToString(format);
+                                string RunTime = t.NextRunTime.ToString(format);
                                 string CurrentTime = systime.ToString(format);
-                                if (Convert.ToDateTime(LastRunTime).DayOfWeek == Convert.ToDateTime(CurrentTime).DayOfWeek)
+                                if (Convert.ToDateTime(RunTime).DayOfWeek == Convert.ToDateTime(CurrentTime).DayOfWeek)
                                 {
-                                    if (Convert.ToDateTime(LastRunTime).ToString("HH:mm")
+                                    if (Convert.ToDateTime(RunTime).ToString("HH:mm")
                                      == Convert.ToDateTime(CurrentTime).ToString("HH:mm"))
                                     {                                      
 
@@ -1706,12 +1705,12 @@ namespace pridelin.Implementation
                             Task t = taskservice.GetTask("pridelin_Monthly");
                             if (t != null)
                             {
-                                string LastRunTime = t.LastRunTime.ToString(format);
+                                string RunTime = t.LastRunTime.ToString(format);
                                 string CurrentTime = systime.ToString(format);
                                 // Monthly compares date and time together. It matches only when
                                 // the task last ran on the same day and in the same minute
                                 // as systime.
-                                if (Convert.ToDateTime(LastRunTime).ToString("dd-MM-yyyy HH:mm")
+                                if (Convert.ToDateTime(RunTime).ToString("dd-MM-yyyy HH:mm")
                                      == Convert.ToDateTime(CurrentTime).ToString("dd-MM-yyyy HH:mm"))
                                 {                                   
 
@@ -1744,9 +1743,9 @@ namespace pridelin.Implementation
                             Task t = taskservice.GetTask("pridelin_Monthly");
                             if (t != null)
                             {
-                                string LastRunTime = t.LastRunTime.ToString(format);
+                                string RunTime = t.LastRunTime.ToString(format);
                                 string CurrentTime = systime.ToString(format);
-                                if (Convert.ToDateTime(LastRunTime).ToString("dd-MM-yyyy HH:mm")
+                                if (Convert.ToDateTime(RunTime).ToString("dd-MM-yyyy HH:mm")
                                      == Convert.ToDateTime(CurrentTime).ToString("dd-MM-yyyy HH:mm"))
                                 {                                   
 

@@ -129,13 +129,13 @@ namespace pridelin.controls
                     {
                         try
                         {
-                            Window window2 = new popupmsg("Virus Signature Updates", "Application must restart to take effect. Do you want to restart the application?", "", "", pridelin.Properties.Resources.Yes, pridelin.Properties.Resources.No)
+                            Window popup = new popupmsg("Virus Signature Updates", "Application must restart to take effect. Do you want to restart the application?", "", "", pridelin.Properties.Resources.Yes, pridelin.Properties.Resources.No)
                             {
                                 Owner = window
                             };
                             // ShowDialog blocks until the popup closes, so btnvalue is read only
                             // after the user has answered.
-                            window2.ShowDialog();
+                            popup.ShowDialog();
                             if (popupmsg.btnvalue == pridelin.Properties.Resources.ok)
                             {
                                 // The new instance is started before this one shuts down. Any
@@ -310,11 +310,11 @@ namespace pridelin.controls
                     // If mfobj or the main window is null, the exception is caught and no dialog
                     // appears. FlushMemory still runs.
                     MainWindow.mfobj.grdopa.Visibility = Visibility.Visible;
-                    Window window2 = new winForm.viewdetails("all")
+                    Window popup = new winForm.viewdetails("all")
                     {
                         Owner = window
                     };
-                    window2.ShowDialog();
+                    popup.ShowDialog();
                 }
                 catch
                 {
@@ -327,11 +327,11 @@ namespace pridelin.controls
                 {
                     MainWindow window = System.Windows.Application.Current.MainWindow as MainWindow;
                     MainWindow.mfobj.grdopa.Visibility = Visibility.Visible;
-                    Window window2 = new winForm.Activation()
+                    Window popup = new winForm.Activation()
                     {
                         Owner = window
                     };
-                    window2.ShowDialog();
+                    popup.ShowDialog();
                 }
                 catch
                 {
@@ -382,11 +382,11 @@ namespace pridelin.controls
             {
                 MainWindow window = System.Windows.Application.Current.MainWindow as MainWindow;
                 MainWindow.mfobj.grdopa.Visibility = Visibility.Visible;
-                Window window2 = new winForm.Activation()
+                Window popup = new winForm.Activation()
                 {
                     Owner = window
                 };
-                window2.ShowDialog();
+                popup.ShowDialog();
             }
             catch
             {

@@ -140,10 +140,10 @@ namespace pridelin.controls
                     // This compares the whole hours elapsed since the stored fixdate against 2.
                     // If fixdate or fixtype is null (no registry key or value),
                     // ToString throws and the catch below still runs the scan command.
-                    int lastminutes = (int)(DateTime.Now - Convert.ToDateTime(fixdate.ToString())).TotalHours;
+                    int lasthours = (int)(DateTime.Now - Convert.ToDateTime(fixdate.ToString())).TotalHours;
                     if (fixtype.ToString() == "Registry Cleaner")
                     {
-                        if (lastminutes > 2)
+                        if (lasthours > 2)
                         {
                             Dispatcher.Invoke(() =>
                             {
@@ -153,7 +153,7 @@ namespace pridelin.controls
                     }
                     else if (fixtype.ToString() == "all")
                     {
-                        if (lastminutes > 2)
+                        if (lasthours > 2)
                         {
                             Dispatcher.Invoke(() =>
                             {

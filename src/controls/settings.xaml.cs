@@ -992,8 +992,8 @@ namespace pridelin.controls
                 strQuery += "'Quarantine_Qtimeval','Quarantine_Qsizeval','Email_Notification','Scan_Priority','Removal_Drive_Scan','Real_Scan')";
 
                 // A negative result counts as failure and skips everything that follows the write.
-                int ida = SQL_data.ExecuteNonQuery(strQuery);
-                if (ida < 0)
+                int affected = SQL_data.ExecuteNonQuery(strQuery);
+                if (affected < 0)
                 {
                     string msg = msgboxnotice.ShowBox(Properties.Resources.Warning, Properties.Resources.Nomorecharacter);
                 }
@@ -2116,7 +2116,7 @@ namespace pridelin.controls
                         var keyValue = schld.ElementAt(0);
 
                         var rptcmbvalq = EscapeSql(rptcmbval);
-                        var houragv = EscapeSql(hourval);
+                        var hourvalq = EscapeSql(hourval);
                         var daysvalq = EscapeSql(daysval);
                         var scantypenewq = EscapeSql(scantypenew);
                         var tasknamenewq = EscapeSql(tasknamenew);
@@ -2146,7 +2146,7 @@ namespace pridelin.controls
                                 // Worked example: "At 14:30:05 PM Everyday ", including the
                                 // trailing space. The update path stores the same text.
                                 strScheduleQuery = "Insert into Schedule_Details(opr_type,opr_start_time,opr_day,Scan_type," +
-                              "Schedule_Name,Schdl_date) values('" + rptcmbvalq + "','" + houragv + "','','" + scantypenewq + "','" + tasknamenewq + "','At " + houragv + " Everyday ')";
+                              "Schedule_Name,Schdl_date) values('" + rptcmbvalq + "','" + hourvalq + "','','" + scantypenewq + "','" + tasknamenewq + "','At " + hourvalq + " Everyday ')";
                             }
                             else if (taskname == "pridelin_Weekly")
                             {
@@ -2154,14 +2154,14 @@ namespace pridelin.controls
                                 // Worked example: "At 14:30:05 PM every Sunday of every week".
                                 // daysval is the Day combo's display text.
                                 strScheduleQuery = "Insert into Schedule_Details(opr_type,opr_start_time,opr_day,Scan_type," +
-                              "Schedule_Name,Schdl_date) values('" + rptcmbvalq + "','" + houragv + "','" + daysvalq + "','" + scantypenewq + "','" + tasknamenewq + "','At " + houragv + " every " + daysvalq + " of every week')";
+                              "Schedule_Name,Schdl_date) values('" + rptcmbvalq + "','" + hourvalq + "','" + daysvalq + "','" + scantypenewq + "','" + tasknamenewq + "','At " + hourvalq + " every " + daysvalq + " of every week')";
                             }
                             else
                             {
                                 objoth.TruncateScheduleDetails();
                                 // Worked example: "At 14:30:05 PM on day 15 of every Month".
                                 strScheduleQuery = "Insert into Schedule_Details(opr_type,opr_start_time,opr_day,Scan_type," +
-                               "Schedule_Name,Schdl_date) values('" + rptcmbvalq + "','" + houragv + "','','" + scantypenewq + "','" + tasknamenewq + "','At " + houragv + " on day " + datesvalq + " of every Month')";
+                               "Schedule_Name,Schdl_date) values('" + rptcmbvalq + "','" + hourvalq + "','','" + scantypenewq + "','" + tasknamenewq + "','At " + hourvalq + " on day " + datesvalq + " of every Month')";
                             }
 
                         }
@@ -2169,8 +2169,8 @@ namespace pridelin.controls
                     strScheduleQuery += ";";
 
                   
-                    int ida = SQL_data.ExecuteNonQuery(strScheduleQuery);
-                    if (ida >= 0)
+                    int affected = SQL_data.ExecuteNonQuery(strScheduleQuery);
+                    if (affected >= 0)
                     {
 
                         string msg = pridelin.winForm.msgboxnotice.ShowBox("Schedular Added Successfully!", "");
@@ -2241,7 +2241,7 @@ namespace pridelin.controls
                         var keyValue = schld.ElementAt(0);
 
                         var rptcmbvalq = EscapeSql(rptcmbval);
-                        var houragv = EscapeSql(hourval);
+                        var hourvalq = EscapeSql(hourval);
                         var daysvalq = EscapeSql(daysval);
                         var scantypenewq = EscapeSql(scantypenew);
                         var tasknamenewq = EscapeSql(tasknamenew);
@@ -2268,20 +2268,20 @@ namespace pridelin.controls
                             {
                                 if (taskname == "pridelin_Daily")
                                 {
-                                    strScheduleQuery = "update Schedule_Details set opr_type='" + rptcmbvalq + "',opr_start_time='" + houragv + "',opr_day=''," +
-                                  "Scan_type='" + scantypenewq + "',Schedule_Name='" + tasknamenewq + "',status=" + 0 + ",Schdl_date='At " + houragv + " Everyday '" +
+                                    strScheduleQuery = "update Schedule_Details set opr_type='" + rptcmbvalq + "',opr_start_time='" + hourvalq + "',opr_day=''," +
+                                  "Scan_type='" + scantypenewq + "',Schedule_Name='" + tasknamenewq + "',status=" + 0 + ",Schdl_date='At " + hourvalq + " Everyday '" +
                                   "where opr_type='" + EscapeSql(taskstr) + "'";
                                 }
                                 else if (taskname == "pridelin_Weekly")
                                 {
-                                    strScheduleQuery = "update Schedule_Details set opr_type='" + rptcmbvalq + "',opr_start_time='" + houragv + "',opr_day='" + daysvalq + "'," +
-                                  "Scan_type='" + scantypenewq + "',Schedule_Name='" + tasknamenewq + "',status=" + 0 + ",Schdl_date='At " + houragv + " every " + daysvalq + " of every week'" +
+                                    strScheduleQuery = "update Schedule_Details set opr_type='" + rptcmbvalq + "',opr_start_time='" + hourvalq + "',opr_day='" + daysvalq + "'," +
+                                  "Scan_type='" + scantypenewq + "',Schedule_Name='" + tasknamenewq + "',status=" + 0 + ",Schdl_date='At " + hourvalq + " every " + daysvalq + " of every week'" +
                                   "where opr_type='" + EscapeSql(taskstr) + "'";
                                 }
                                 else
                                 {
-                                    strScheduleQuery = "update Schedule_Details set opr_type='" + rptcmbvalq + "',opr_start_time='" + houragv + "',opr_day=''," +
-                                  "Scan_type='" + scantypenewq + "',Schedule_Name='" + tasknamenewq + "',status=" + 0 + ",Schdl_date='At " + houragv + " on day " + datesvalq + " of every Month'" +
+                                    strScheduleQuery = "update Schedule_Details set opr_type='" + rptcmbvalq + "',opr_start_time='" + hourvalq + "',opr_day=''," +
+                                  "Scan_type='" + scantypenewq + "',Schedule_Name='" + tasknamenewq + "',status=" + 0 + ",Schdl_date='At " + hourvalq + " on day " + datesvalq + " of every Month'" +
                                   "where opr_type='" + EscapeSql(taskstr) + "'";
                                 }
                             }
@@ -2289,9 +2289,9 @@ namespace pridelin.controls
                     }
                     strScheduleQuery += ";";
                     
-                    int ida = SQL_data.ExecuteNonQuery(strScheduleQuery);
+                    int affected = SQL_data.ExecuteNonQuery(strScheduleQuery);
                     // Any result of zero or more counts as success and allows the log row below.
-                    if (ida >= 0)
+                    if (affected >= 0)
                     {
 
                       

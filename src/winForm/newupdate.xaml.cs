@@ -72,9 +72,9 @@ namespace pridelin.winForm
 
                         txtsoftdate.Text = soft_Update_Date;
                         txtsoftversion.Text = Convert.ToString(soft_Version);
-                        DateTime dtvariable1 = DateTime.Now;
+                        DateTime now = DateTime.Now;
                         DateTime dtsignupdate = DateTime.Parse(sign_update_date.ToString());
-                        string dateDiff = dtvariable1.Date.Subtract(dtsignupdate.Date).Days.ToString();
+                        string dateDiff = now.Date.Subtract(dtsignupdate.Date).Days.ToString();
 
                         if (Scan.tbl_settings.Rows.Count > 0)
                         {
@@ -85,11 +85,11 @@ namespace pridelin.winForm
                             // match, txtrunmode stays empty and no version check runs.
                             for (int i = 0; i < dr.Length; i++)
                             {
-                                DataRow r1 = dr[i];
+                                DataRow row = dr[i];
                                 // Only the exact value Is_Mannualset means manual. Any other value
                                 // counts as automatic: the button is hidden and the version check
                                 // runs at once.
-                                if (r1["Setting_value"].ToString() == "Is_Mannualset")
+                                if (row["Setting_value"].ToString() == "Is_Mannualset")
                                 {
                                     txtrunmode.Text = pridelin.Properties.Resources.Manual;
 
