@@ -21,7 +21,7 @@ namespace pridelin.winForm
     {
         // Getting Details From Webservice
         activate objval = new activate();
-        activate objval_IP = new activate();
+        activate objval_ip = new activate();
         SQLiteOperations SQL_opt = new SQLiteOperations();
         SQLiteDatabase SQL_data = new SQLiteDatabase();
 
@@ -135,11 +135,11 @@ namespace pridelin.winForm
             try
             {
                 DataSet getconnection = new DataSet();
-                // The objval_IP service is tried first, and objval only when that call throws. If
+                // The objval_ip service is tried first, and objval only when that call throws. If
                 // both throw, the connection error is shown.
                 try
                 {
-                    getconnection = objval_IP.Eltavio_CheckVersion_RestExe(MainWindow.checkversiontype);
+                    getconnection = objval_ip.Eltavio_CheckVersion_RestExe(MainWindow.checkversiontype);
                 }
                 catch
                 {
