@@ -1527,8 +1527,8 @@ namespace pridelin.Implementation
 
                     if (DT_schedule.Rows.Count > 0)
                     {
-                        scantype = (DT_schedule.Rows[0]["scan_type"].ToString());
-                        oprtype = (DT_schedule.Rows[0]["opr_type"].ToString());
+                        scantype = DT_schedule.Rows[0]["scan_type"].ToString();
+                        oprtype = DT_schedule.Rows[0]["opr_type"].ToString();
                         // The query keeps only Status=0 rows, so statusnew is always 0 here and
                         // the statusnew checks below always hold.
                         statusnew = Convert.ToInt32(DT_schedule.Rows[0]["status"]);
